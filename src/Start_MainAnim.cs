@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; attaching it has no effect.
+/// </summary>
+public class Start_MainAnim : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+    {
+		
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+		
+	}
+}
