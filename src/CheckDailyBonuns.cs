@@ -79,14 +79,14 @@ public class CheckDailyBonuns : MonoBehaviour
 
         PlayerPrefs.SetInt("CurrentGiftCollected", (currentGiftStatus + 1));
 
-        int currentCash = PlayerPrefs.GetInt("TotalCoins", 0);
+        int currentCash = PlayerPrefs.GetInt("Cash", 0);
         print("cash before addition is : " + currentCash);
 
         currentCash = currentCash + reward;
 
-        PlayerPrefs.SetInt("TotalCoins", currentCash);
+        PlayerPrefs.SetInt("Cash", currentCash);
 
-        currentCash = PlayerPrefs.GetInt("TotalCoins", 0);
+        currentCash = PlayerPrefs.GetInt("Cash", 0);
 
         print("current after addition is : " + currentCash);
 

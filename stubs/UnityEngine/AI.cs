@@ -1,0 +1,44 @@
+// Stand-in for Unity's navigation (UnityEngine.AI): the whole ground is walkable, so an agent walks
+// straight toward its destination at its speed and stops within its stopping distance.
+namespace UnityEngine.AI
+{
+    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+
+    public class NavMeshPath
+    {
+        public NavMeshPathStatus status = NavMeshPathStatus.PathInvalid;
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, stoppingDistance, angularSpeed = 120f, acceleration = 8f;
+        public bool isStopped, updateRotation = true;
+        bool hasDestination;
+        Vector3 _destination;
+
+        public Vector3 destination { get => _destination; set => SetDestination(value); }
+        public bool hasPath => hasDestination;
+        public bool SetDestination(Vector3 target) { _destination = target; hasDestination = true; return true; }
+        public float remainingDistance => hasDestination ? Vector3.Distance(transform.position, _destination) : 0f;
+        public bool CalculatePath(Vector3 target, NavMeshPath path) { path.status = NavMeshPathStatus.PathComplete; return true; }
+        public void ResetPath() => hasDestination = false;
+        public bool Warp(Vector3 p) { transform.position = p; return true; }
+
+        internal void Move(float dt)
+        {
+            if (!hasDestination || isStopped) return;
+            Vector3 d = _destination - transform.position;
+            d.y = 0;
+            float left = d.magnitude - stoppingDistance;
+            if (left <= 0) return;
+            if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
+            transform.position += d.normalized * Mathf.Min(speed * dt, left);
+        }
+    }
+
+    public class NavMeshObstacle : Behaviour
+    {
+        public bool carving, carveOnlyStationary;
+        public float carvingTimeToStationary = 0.5f, carvingMoveThreshold = 0.1f;
+    }
+}

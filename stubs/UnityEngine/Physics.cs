@@ -1,0 +1,161 @@
+// Stand-in for Unity's physics: colliders are world-space boxes from their size and the object's
+// scale (no gravity, nothing blocks); overlapping pairs get collision or trigger messages.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        bool _enabled = true;
+        public bool enabled { get => _enabled; set => _enabled = value; }
+        public bool isTrigger;
+        public Vector3 center;
+        internal virtual Vector3 Size => Vector3.one;
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
+        internal bool Live => _enabled && !destroyed && gameObject.activeInHierarchy;
+        internal (Vector3 min, Vector3 max) Box
+        {
+            get
+            {
+                Vector3 s = Vector3.Scale(Size, transform.lossyScale) / 2f;
+                s = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+                Vector3 c = transform.TransformPoint(center);
+                return (c - s, c + s);
+            }
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+        internal override Vector3 Size => size;
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+        internal override Vector3 Size => Vector3.one * radius * 2f;
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public float radius = 0.5f, height = 2f;
+        internal override Vector3 Size => new Vector3(radius * 2f, height, radius * 2f);
+    }
+
+    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public float mass = 1f;
+        public bool freezeRotation, isKinematic, useGravity = true;
+        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) =>
+            velocity += transform.rotation * f * Time.fixedDeltaTime / mass;
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f * Time.fixedDeltaTime / mass;
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public Vector3 point;
+        public float distance;
+        public Transform transform => collider?.transform;
+    }
+
+    public static class Physics
+    {
+        internal static readonly HashSet<(Collider, Collider)> pairs = new HashSet<(Collider, Collider)>();
+
+        static List<Collider> Colliders() =>
+            Host.SceneObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
+
+        static bool Overlap(Collider a, Collider b)
+        {
+            var (amin, amax) = a.Box; var (bmin, bmax) = b.Box;
+            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
+        }
+
+        internal static void Step()
+        {
+            foreach (GameObject go in Host.SceneObjects())
+                if (go.activeInHierarchy && go.GetComponent<Rigidbody>() is Rigidbody rb && !rb.isKinematic)
+                    go.transform.position += rb.velocity * Time.fixedDeltaTime;
+            List<Collider> cs = Colliders();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < cs.Count; i++)
+                for (int j = i + 1; j < cs.Count; j++)
+                {
+                    Collider a = cs[i], b = cs[j];
+                    if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
+                    if (Overlap(a, b)) now.Add((a, b));
+                }
+            foreach (var p in now) Send(p, pairs.Contains(p) ? "Stay" : "Enter");
+            foreach (var p in pairs.Where(p => !now.Contains(p)).ToList()) Send(p, "Exit");
+            pairs.Clear();
+            pairs.UnionWith(now);
+        }
+
+        static void Send((Collider a, Collider b) p, string phase)
+        {
+            bool trigger = p.a.isTrigger || p.b.isTrigger;
+            foreach (var (self, other) in new[] { (p.a, p.b), (p.b, p.a) })
+            {
+                if (!self || !other) continue;
+                object arg = trigger ? other : new Collision { collider = other };
+                foreach (MonoBehaviour mb in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
+                    if (mb.isActiveAndEnabled || phase == "Exit") Host.Call(mb, (trigger ? "OnTrigger" : "OnCollision") + phase, arg);
+            }
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius) =>
+            Colliders().Where(c =>
+            {
+                var (min, max) = c.Box;
+                Vector3 q = new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
+                return Vector3.Distance(q, position) <= radius;
+            }).ToArray();
+
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity) =>
+            Raycast(ray.origin, ray.direction, out hit, maxDistance);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) =>
+            Raycast(origin, direction, out _, maxDistance);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+        {
+            hit = default;
+            direction = direction.normalized;
+            float best = maxDistance;
+            foreach (Collider c in Colliders().Where(c => !c.isTrigger))
+            {
+                var (min, max) = c.Box;
+                float t0 = 0, t1 = best;
+                bool ok = true;
+                for (int k = 0; k < 3 && ok; k++)
+                {
+                    float o = k == 0 ? origin.x : k == 1 ? origin.y : origin.z, d = k == 0 ? direction.x : k == 1 ? direction.y : direction.z;
+                    float lo = k == 0 ? min.x : k == 1 ? min.y : min.z, hi = k == 0 ? max.x : k == 1 ? max.y : max.z;
+                    if (Mathf.Abs(d) < 1e-8f) { ok = o >= lo && o <= hi; continue; }
+                    float a = (lo - o) / d, b = (hi - o) / d;
+                    if (a > b) (a, b) = (b, a);
+                    t0 = Mathf.Max(t0, a); t1 = Mathf.Min(t1, b);
+                    ok = t0 <= t1;
+                }
+                if (ok && (hit.collider == null || t0 < best))
+                {
+                    best = t0;
+                    hit = new RaycastHit { collider = c, distance = t0, point = origin + direction * t0 };
+                }
+            }
+            return hit.collider != null;
+        }
+    }
+}
