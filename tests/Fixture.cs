@@ -19,3 +19,16 @@ public abstract class EngineTest : IDisposable
 
     public void Dispose() => File.Delete(prefs);
 }
+
+/// <summary>A test that plays a scene as example/ builds it, driven by the player's commands.</summary>
+public abstract class SceneTest : EngineTest
+{
+    protected SceneTest() => Program.RegisterScenes();
+
+    protected static void Load(string scene) => Program.Run(new[] { "load", scene });
+    protected static void Do(string command) => Program.Run(command.Split(' '));
+    protected static GameObject Obj(string name) => Program.Any(name);
+    protected static T Get<T>(string name) => Program.Any(name).GetComponent<T>();
+    protected static bool Shown(string name) => Program.Any(name).activeInHierarchy;
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+}

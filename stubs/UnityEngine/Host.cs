@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in all.ToArray()) go.destroyed = true;
+            foreach (GameObject go in all.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             all.Clear(); scenes.Clear(); destroys.Clear(); loads.Clear(); Log.Clear(); Urls.Clear();
             pendingScene = null; QuitRequested = false; active = default;
             Time.time = 0; Time.timeScale = 1; frame = 0;
@@ -57,6 +57,9 @@ namespace UnityEngine
             finally { building = false; }
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null).ToList()) Refresh(go);
         }
+
+        /// <summary>Every object in the scene, inactive ones too.</summary>
+        public static IEnumerable<GameObject> Objects => SceneObjects();
 
         internal static IEnumerable<GameObject> SceneObjects() =>
             all.Where(g => !g.destroyed && !g.transform.root.gameObject.prefab).ToList();

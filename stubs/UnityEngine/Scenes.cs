@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>Progress rises to 0.9 over frames; then the scene loads and the operation is done.</summary>
         internal void Tick()
         {
-            if (progress < 0.9f) { progress = Math.Min(0.9f, progress + 0.3f); return; }
+            if (progress < 0.9f) { progress = Math.Min(0.9f, progress + 0.05f); return; }
             if (!allowSceneActivation) return;
             Host.loads.Remove(this);
             if (scene != null) Host.Load(scene);
