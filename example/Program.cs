@@ -13,7 +13,7 @@ public static class Program
     {
         Host.Register("Loading", MenuScenes.Loading);
         Host.Register("Menu", MenuScenes.Menu);
-        Host.Register("Gameplay", () => { });
+        Host.Register("Gameplay", GameplayScene.Build);
     }
 
     public static void Main(string[] args)
@@ -25,6 +25,7 @@ public static class Program
         while (!Host.QuitRequested)
         {
             if (scene != (scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name)) Console.WriteLine("[scene " + scene + "]");
+            Debug.Flush();
             if ((line = Console.ReadLine()) == null) break;
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
@@ -45,9 +46,9 @@ public static class Program
                 Host.Frame();
                 break;
             case "click":
-                Button b = Active(c[1]).GetComponent<Button>();
+                Button b = Active(Rest(c)).GetComponent<Button>();
                 if (b.interactable) b.onClick.Invoke();
-                else Console.WriteLine(c[1] + " is not interactable");
+                else Console.WriteLine(Rest(c) + " is not interactable");
                 Host.Frame();
                 break;
             case "wait": Host.Run(F(1)); break;
@@ -55,7 +56,7 @@ public static class Program
             case "touch": Input.AddTouch(Enum.Parse<TouchPhase>(c[1], true), F(2), F(3)); Host.Frame(); break;
             case "mouse": Input.Click(F(1), F(2)); Host.Frame(); break;
             case "move": Any(c[1]).transform.position = new Vector3(F(2), F(3), F(4)); break;
-            case "show": Console.WriteLine(Show(Any(c[1]))); break;
+            case "show": Console.WriteLine(Show(Any(Rest(c)))); break;
             case "prefs":
                 foreach (var kv in PlayerPrefs.All) Console.WriteLine(kv.Key + " = " + kv.Value);
                 break;
@@ -64,6 +65,8 @@ public static class Program
             default: Console.WriteLine("commands: send click wait axis touch mouse move show prefs load quit"); break;
         }
     }
+
+    static string Rest(string[] c) => string.Join(" ", c.Skip(1));
 
     static GameObject Active(string name) => GameObject.Find(name) ?? throw new Exception("no active object " + name);
 

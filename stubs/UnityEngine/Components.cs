@@ -120,10 +120,24 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error: " + message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
+        static string last;
+        static int repeats;
+
+        /// <summary>Prints a line; a run of the same line is collapsed, as Unity's console does.</summary>
         internal static void Write(string line)
         {
             Host.Log.Add(line);
-            if (!Host.Quiet) System.Console.WriteLine(line);
+            if (Host.Quiet) return;
+            if (line == last) { repeats++; return; }
+            Flush();
+            System.Console.WriteLine(last = line);
+        }
+
+        public static void Flush()
+        {
+            if (repeats > 0) System.Console.WriteLine($"  (the line above {repeats} more times)");
+            repeats = 0;
+            last = null;
         }
     }
 

@@ -96,7 +96,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Collider a = cs[i], b = cs[j];
-                    if (a.gameObject == b.gameObject || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (a.gameObject == b.gameObject || (ra == null && rb == null) || ra == rb) continue;
                     if (Overlap(a, b)) now.Add((a, b));
                 }
             foreach (var p in now) Send(p, pairs.Contains(p) ? "Stay" : "Enter");

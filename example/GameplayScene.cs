@@ -1,0 +1,470 @@
+// The Gameplay scene (build index 2), built as the editor holds it: the start chain, Game_Controller
+// with its HUD and level designs, the player, the prefabs it and the guards instantiate, the dog,
+// the security camera, the police cruiser, lasers, prisoners, doors and the lock point.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using L = Game_Controller.Level_Design.Lock_Term;
+
+public static class GameplayScene
+{
+    static GameObject enemy, bullet, rock;
+    static GameObject[] drops;
+
+    static AudioClip[] Clips(string name, int n) => Enumerable.Range(0, n).Select(i => Make.Clip(name + i)).ToArray();
+
+    static ParticleSystem Effect(string name, GameObject parent) => Make.Go(name, parent).AddComponent<ParticleSystem>();
+
+    static T Box<T>(GameObject go, float x, float y, float z, bool trigger = false, bool enabled = true) where T : Collider
+    {
+        var c = go.AddComponent<T>();
+        if (c is BoxCollider b) b.size = new Vector3(x, y, z);
+        else if (c is SphereCollider s) s.radius = x;
+        else if (c is CapsuleCollider cc) { cc.radius = x; cc.height = y; }
+        c.isTrigger = trigger;
+        c.enabled = enabled;
+        return c;
+    }
+
+    /// <summary>The prefabs: made once, kept out of every scene, instantiated by the scripts.</summary>
+    static void Prefabs()
+    {
+        if (enemy != null) return;
+        bullet = Host.Prefab(Make.Go("Bullet"));
+        bullet.AddComponent<Bullet_Move>();
+        Box<SphereCollider>(bullet, 0.1f, 0, 0);
+        bullet.AddComponent<Rigidbody>().isKinematic = true;
+
+        rock = Host.Prefab(Make.Go("Rock"));
+        rock.AddComponent<RockScript>();
+        Box<SphereCollider>(rock, 0.15f, 0, 0);
+
+        drops = new[] { "Bar", "Pistol", "Rifle", "Key", "HealthBox", "Money" }.Select(n =>
+        {
+            GameObject d = Host.Prefab(Make.Go(n, tag: "DO"));
+            Box<BoxCollider>(d, 0.5f, 0.5f, 0.5f);
+            return d;
+        }).ToArray();
+
+        enemy = Host.Prefab(Make.Go("Enemy 1", tag: "Enemy"));
+        enemy.AddComponent<Animator>();
+        enemy.AddComponent<NavMeshAgent>().speed = 1;
+        enemy.AddComponent<AudioSource>();
+        Box<BoxCollider>(enemy, 0.6f, 2f, 0.6f).center = new Vector3(0, 1, 0);
+        enemy.AddComponent<Rigidbody>().isKinematic = true;
+        var e = enemy.AddComponent<Enemy_Behaviour>();
+        e.EnemyHat = Make.Go("Hat", enemy);
+        foreach (string part in new[] { "JacketA", "JacketB", "TShirt1", "TShirt2", "Body" }) Make.Go(part, enemy, false);
+        e.Enemy_E = Make.Go("Enemy_E", enemy, false);
+        e.FC = Make.Go("FC", enemy);
+        Box<BoxCollider>(e.FC, 0.8f, 2f, 0.8f, true).center = new Vector3(0, 1, 0);
+        e.FC.AddComponent<Enemy_FrontView>();
+        GameObject eyes = Make.Go("Eyes", enemy).At(0, 1.6f, 0);
+        eyes.AddComponent<Enemy_Eyes>();
+        GameObject view = Make.Go("View", eyes);
+        view.transform.localScale = new Vector3(0.5f, 1.25f, 0.1f);
+        var close = View("CloseCollision", view, 3f);
+        var far = View("FarCollision", view, 6f);
+        close.Other_Eye = far.gameObject;
+        far.Other_Eye = close.gameObject;
+        eyes.GetComponent<Enemy_Eyes>().FrontEyes = view;
+        e.Hand1 = Make.Go("mixamorig:LeftHand", enemy).At(-0.3f, 1.2f, 0.4f);
+        e.Hand2 = Make.Go("mixamorig:RightHand", enemy).At(0.3f, 1.2f, 0.4f);
+        Box<BoxCollider>(e.Hand1, 0.2f, 0.2f, 0.2f, enabled: false);
+        Box<BoxCollider>(e.Hand2, 0.2f, 0.2f, 0.2f, enabled: false);
+        e.Knife_Bat = Make.Go("Bar", e.Hand2, false);
+        Box<BoxCollider>(e.Knife_Bat, 0.1f, 0.1f, 0.8f, enabled: false);
+        e.Pistol = Make.Go("Pistol", e.Hand2, false);
+        e.PistolMuzzle = Effect("PistolMuzzle", e.Pistol).gameObject;
+        e.Rifle = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, e.Hand2, false)).ToArray();
+        e.Muzzles = e.Rifle.Select(r => Effect("Muzzle", r).gameObject).ToArray();
+        e.Bullet = bullet;
+        e.BloodEffect = Effect("BloodEffect", enemy).gameObject;
+        e.Canvas = Make.Go("Canvas", enemy);
+        enemy.AddComponent<EnemyLocator>().Health_Bar = Make.Image("HealthBar", e.Canvas);
+        e.Stealth_Pos = Make.Go("Stealth_Pos", enemy).At(0, 0, -0.6f);
+        e.FACES = new GameObject[0];
+        e.HAIR = new GameObject[0];
+        e.EnemySounds = Clips("EnemySound", 16);
+        e.Map_Marker = Sprite.Create(Make.Texture("Marker"), new Rect(0, 0, 64, 64), Vector2.zero);
+    }
+
+    static Enemy_FrontView View(string name, GameObject parent, float length)
+    {
+        GameObject go = Make.Go(name, parent);
+        Box<BoxCollider>(go, 2f, 1f, length, true).center = new Vector3(0, 0, length / 2);
+        go.AddComponent<SpriteRenderer>();
+        return go.AddComponent<Enemy_FrontView>();
+    }
+
+    public static void Build()
+    {
+        Prefabs();
+        if (!Object.FindObjectOfType<GameController>()) MenuScenes.GameController();
+        if (!Object.FindObjectOfType<MissionSelectionUI>()) Make.Go("MissionSelection").AddComponent<MissionSelectionUI>();
+
+        GameObject hud = Make.Go("Gameplay", active: false);
+        GameObject level = Make.Go("Level");
+        GameObject ground = Make.Go("Ground", level).At(0, -0.5f, 0);
+        Box<BoxCollider>(ground, 400f, 1f, 400f);
+
+        var gc = Make.Go("Game_Controller").AddComponent<Game_Controller>();
+        var alarm = gc.gameObject.AddComponent<AudioSource>();
+        gc.Alarm = alarm.clip = Make.Clip("Alarm");
+        alarm.loop = true;
+        alarm.enabled = false;
+        gc.GamePlayMusic = Make.Clip("GamePlayMusic");
+        gc.Enemy = enemy;
+        gc.Drop_Objs = drops;
+
+        Player player = MakePlayer(hud);
+        Hud(gc, hud, player);
+        Levels(gc, level, hud);
+        World(gc, level);
+        StartChain(hud);
+    }
+
+    class Player { public GameObject go; public Player_BehaviourController pb; }
+
+    static Player MakePlayer(GameObject hud)
+    {
+        GameObject go = Make.Go("Player", tag: "Player");
+        go.AddComponent<Animator>();
+        var agent = go.AddComponent<NavMeshAgent>();
+        agent.enabled = false;
+        agent.speed = 0;
+        Box<CapsuleCollider>(go, 0.3f, 2f, 0).center = new Vector3(0, 1, 0);
+        go.AddComponent<Rigidbody>().freezeRotation = true;
+        go.AddComponent<AudioSource>();
+        var pb = go.AddComponent<Player_BehaviourController>();
+        go.AddComponent<Player_Controller>();
+
+        pb.Hand1 = Make.Go("mixamorig:LeftHand", go).At(-0.3f, 1.2f, 0.5f);
+        pb.Hand2 = Make.Go("mixamorig:RightHand", go).At(0.3f, 1.2f, 0.5f);
+        Box<BoxCollider>(pb.Hand1, 0.2f, 0.2f, 0.2f, enabled: false);
+        Box<BoxCollider>(pb.Hand2, 0.2f, 0.2f, 0.2f, enabled: false);
+        pb.Knife = Make.Go("Bar", pb.Hand2, false);
+        Box<BoxCollider>(pb.Knife, 0.1f, 0.1f, 0.8f, enabled: false);
+        pb.Pistol = Make.Go("Pistol", pb.Hand2, false);
+        pb.Pistol_Muzzle = Effect("Pistol_Muzzle", pb.Pistol).gameObject;
+        pb.Pistol_Muzzle.SetActive(false);
+        pb.Weapons = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, pb.Hand2, false)).ToArray();
+        pb.Muzzles = pb.Weapons.Select(w => Effect("Muzzle", w).gameObject).ToArray();
+        pb.Bullet = bullet;
+        pb.Rock = rock;
+        pb.BloodEffect = Effect("BloodEffect", go).gameObject;
+        pb.DogBite_BloodEffect = Effect("DogBite_BloodEffect", go).gameObject;
+        pb.Head = Make.Go("Head", go).At(0, 1.8f, 0);
+        pb.Wall_GrabPos = Make.Go("Wall_GrabPos", go).At(0, 0, 0.6f);
+        pb.RayCast_Point = Make.Go("RayCast_Point", go).At(0, 1, 0);
+        pb.Aim = Make.Go("Aim", go).At(0, 1.5f, 10f);
+        pb.PG_Aim = Make.Go("PG_Aim", go, false).At(0, 1.5f, 10f);
+        pb.Bullet_FirePos = Make.Go("Bullet_FirePos", go).At(0, 1.5f, 0.6f);
+        GameObject wall = Make.Go("WallCheck", go).At(0, 1f, 0.5f);
+        Box<BoxCollider>(wall, 0.4f, 1f, 0.4f, true);
+        wall.AddComponent<wall_Collider>();
+        pb.PlayerSounds = Clips("PlayerSound", 12);
+        pb.CCTVS = new GameObject[0];
+        pb.WallChk_BtnstoOFF = new GameObject[0];
+
+        GameObject rig = Make.Go("CameraRig", hud);
+        rig.AddComponent<Camera>();
+        var follow = rig.AddComponent<Camera_Follow>();
+        follow.Player = go;
+        follow.Offset = new Vector3(0, 3, -4);
+        follow.Cover_Offset = new Vector3(0, 2, -2.5f);
+        var look = rig.AddComponent<MouseLooking_TC>();
+        pb.PlayerCam = Make.Go("PlayerCam", rig, tag: "MainCamera");
+        pb.PlayerCam.AddComponent<Camera>();
+        pb.PlayerCam.AddComponent<UnityStandardAssets.ImageEffects.ScreenOverlay>().enabled = false;
+        look.AimCam = Make.Go("AimCam", rig);
+        look.root = rig.transform;
+        look.P_Body1 = Make.Go("Spine1", go);
+        look.P_Body2 = Make.Go("Spine2", look.P_Body1);
+        look.Crosshair = Make.Go("Crosshair", hud, false);
+        look.tex = Make.Texture("Crosshair");
+        return new Player { go = go, pb = pb };
+    }
+
+    static Button Btn(string name, GameObject parent, Player_BehaviourController pb) =>
+        Make.Button(name, parent, () => pb.PlayerBehaviour_OnBtn(name));
+
+    static void Hud(Game_Controller gc, GameObject hud, Player player)
+    {
+        Player_BehaviourController pb = player.pb;
+        gc.Cam = hud.transform.Find("CameraRig").gameObject;
+        gc.Gameplay = hud;
+        GameObject panel = gc.Gameplay_Panel = Make.Go("Gameplay_Panel", hud);
+        gc.GameUI_Texts = new[] { "EnemiesLeft", "LevelNo", "Health", "Timer" }.Select(n => Make.Text(n, panel)).ToArray();
+        gc.GameUI_Texts[3].gameObject.AddComponent<Animator>().enabled = false;
+        gc.T_E = Make.Text("TotalEnemies", panel);
+        gc.Lock_Txt = Make.Text("Lock_Txt", panel);
+        gc.JoyPad = pb.Joy_Stick = Make.Go("JoyStick", panel);
+        pb.Controller_UI = Make.Go("Controller_UI", panel);
+        GameObject b(string n, bool active = true) { Button x = Btn(n, pb.Controller_UI, pb); x.tag = "Buttons"; x.gameObject.SetActive(active); return x.gameObject; }
+        foreach (string n in new[] { "Crouch", "Prone_Down", "Prone_Up", "Reload" }) b(n);
+        pb.Attack_Btn = b("Attack", false);
+        pb.ThrowRock_Btn = b("Throw", false);
+        pb.Call_Btn = b("Call", false);
+        pb.GRAB_RL = b("Wall", false);
+        pb.Walk_FwdBtn = Make.Button("Walk_Fwd", pb.Controller_UI, pb.PlayerWalk_Aiming).gameObject;
+        pb.Walk_FwdBtn.SetActive(false);
+        gc.WC_Btn = Make.Button("WeaponChange", pb.Controller_UI, pb.WeaponChange_Btn).gameObject;
+        gc.WC_Btn.SetActive(false);
+        pb.Stealth_Btn = Make.Button("Stealth", pb.Controller_UI, pb.Stealth_Attack).gameObject;
+        pb.Stealth_Btn.SetActive(false);
+        gc.Stealth_Btn = Make.Go("StealthMode", pb.Controller_UI);
+        pb.StealthMode_Btn = Make.Button("StealthOn", gc.Stealth_Btn, pb.Player_StealthMode).gameObject;
+        pb.StealthModeoff_Btn = Make.Button("StealthOff", gc.Stealth_Btn, pb.Turn_off_stealthMode).gameObject;
+        pb.StealthModeoff_Btn.SetActive(false);
+        pb.Stealth_Btns = new[] { Make.Go("StealthHint", pb.Controller_UI, false) };
+        pb.Cover_Btn = Make.Button("TakeCover", pb.Controller_UI, pb.Find_Cover).gameObject;
+        pb.Cover_Btn.tag = "Buttons";
+        pb.Cover_Btn.SetActive(false);
+        pb.MoveOutCover_Btn = Make.Button("MoveOutCover", panel, pb.MoveOut_Cover).gameObject;
+        pb.InC_LeftBtn = Make.Button("InCoverLeft", panel, pb.InCover_TurnLeft).gameObject;
+        pb.InC_RightBtn = Make.Button("InCoverRight", panel, pb.InCover_TurnRight).gameObject;
+        foreach (GameObject g in new[] { pb.MoveOutCover_Btn, pb.InC_LeftBtn, pb.InC_RightBtn }) g.SetActive(false);
+        pb.WallChk_BtnstoOn = new[] { pb.InC_LeftBtn, pb.InC_RightBtn };
+        Make.Button("NightVision", panel, pb.NightVisionActive_Btn);
+        Make.Button("Pause", panel, gc.Level_Paused);
+        pb.LifeBar = Make.Image("LifeBar", panel);
+        pb.HeartBeat = Make.Image("HeartBeat", panel);
+        pb.HeartBeat.gameObject.AddComponent<Animator>();
+        pb.DeadBeat = Make.Image("DeadBeat", panel);
+        pb.DeadBeat.enabled = false;
+
+        gc.Lvl_Completed = Make.Go("Lvl_Completed", hud, false);
+        gc.T = Make.Text("Time", gc.Lvl_Completed);
+        gc.Acc = Make.Text("Accuracy", gc.Lvl_Completed);
+        Make.Button("Next", gc.Lvl_Completed, gc.MenuBtn);
+        gc.Lvl_Failed = Make.Go("Lvl_Failed", hud, false);
+        gc.GO_Msg = Make.Text("GO_Msg", gc.Lvl_Failed);
+        gc.Cash_Txt = Make.Text("Cash_Txt", gc.Lvl_Failed);
+        gc.Msg_Txt = Make.Text("Msg_Txt", gc.Lvl_Failed);
+        gc.Xp_Img = Make.Image("Xp", gc.Lvl_Failed);
+        gc.ContinueBtns = new[]
+        {
+            Make.Button("VideoContinue", gc.Lvl_Failed, gc.Vid_Continue_Btn).gameObject,
+            Make.Button("CashContinue", gc.Lvl_Failed, gc.Cash_Continue_Btn).gameObject,
+            Make.Button("Continue", gc.Lvl_Failed, gc.Continue).gameObject,
+        };
+        gc.ContinueBtns[2].SetActive(false);
+        Make.Button("Restart", gc.Lvl_Failed, gc.RestartBtn);
+        Make.Button("Menu", gc.Lvl_Failed, gc.MenuBtn);
+        gc.Lvl_Paused = Make.Go("Lvl_Paused", hud, false);
+        Make.Button("Resume", gc.Lvl_Paused, gc.ResumeBtn);
+        Make.Button("PausedRestart", gc.Lvl_Paused, gc.RestartBtn);
+        Make.Button("PausedMenu", gc.Lvl_Paused, gc.MenuBtn);
+        gc.GO_Img = new[] { Make.Go("GO_Img", hud, false) };
+        gc.GC_Anim = Make.Go("GC_Anim", hud, false);
+        gc.GCA_Part = Enumerable.Range(0, 3).Select(i => Make.Go("GCA_Part" + i, gc.GC_Anim, false)).ToArray();
+        gc.Fader = Make.Go("Fader", hud, false);
+        gc.Fade_C = gc.Fader;
+        gc.Pk_Msg = Make.Go("Pk_Msg", hud, false);
+        gc.Cash_Msg = Make.Go("Cash_Msg", hud, false);
+        gc.TipText = Make.Go("TipText", hud, false);
+        gc.Mission_Des = Make.Go("Mission_Des", hud, false);
+        Make.Button("MissionOk", gc.Mission_Des, () => gc.Mission_Des.SetActive(false));
+        gc.Cam_HackMsg = Make.Go("Cam_HackMsg", hud, false);
+        gc.PC_Msg = Make.Go("PC_Msg", hud, false);
+        gc.Medkit = Make.Go("Medkit", hud, false);
+        gc.Stealth_TImages = new[] { Make.Go("StealthTip", hud, false) };
+        gc.Continue_Panel = Make.Go("Continue_Panel", hud, false);
+        Make.Button("ContinueGame", gc.Continue_Panel, gc.Close_ContinuePanel);
+        gc.Locator = Make.Go("Locator", hud, false);
+        gc.Passcode_imgs = Enumerable.Range(1, 3).Select(i => Make.Go("Passcode" + i, hud, false)).ToArray();
+        gc.Passcode_Texts = gc.Passcode_imgs.Select(p => Make.Text("Code", p))
+            .Concat(Enumerable.Range(1, 3).Select(i => Make.Text("CardCode" + i, hud))).ToArray();
+        gc.PlayerBody = new GameObject[0];
+        gc.Gadget = Make.Go("Gadget", hud, false);
+        gc.Animations = Make.Go("Animations", hud, false);
+        gc.indicat = Make.Go("Indicator");
+        gc.indicat.AddComponent<Indicator>();
+    }
+
+    /// <summary>Guard weapons, lock order, timer and the extra objects of each level, from a few numbers.</summary>
+    static void Levels(Game_Controller gc, GameObject level, GameObject hud)
+    {
+        string[] weapons = { "Unarmed", "Knife", "Pistol", "Rifle" };
+        L[] locks = { L.LockPickUp, L.Passcode, L.Laptop, L.None };
+        GameObject start = Make.Go("PlayerStart", level);
+        var points = new Dictionary<L, GameObject>
+        {
+            [L.LockPickUp] = Make.Go("LockPickPoint", level).At(-6, 0, 24),
+            [L.Passcode] = Make.Go("PasscodePoint", level).At(0, 0, 30),
+            [L.Laptop] = Make.Go("LaptopPoint", level).At(6, 0, 24),
+        };
+        GameObject Door(string name)
+        {
+            GameObject d = Make.Go(name, level);
+            d.AddComponent<Animator>().enabled = false;
+            d.AddComponent<NavMeshObstacle>();
+            d.AddComponent<DoorController>();
+            return d;
+        }
+        GameObject cell = Door("CellDoor").At(0, 0, 2), pickDoor = Door("PickDoor").At(-6, 0, 25), passDoor = Door("PassDoor").At(0, 0, 31);
+        GameObject prisoners = Make.Go("Prisoners", level, false);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject p = Make.Go("Prisoner" + i, prisoners).At(-4 + 4 * i, 0, -4);
+            p.AddComponent<Animator>();
+            p.AddComponent<Prisoner_State>().Enemy_State = (Prisoner_State.State)i;
+        }
+        GameObject tutorial = Tutorial(level, hud);
+        GameObject key = Object.Instantiate(drops[3], new Vector3(3, 0.5f, 6), Quaternion.identity);
+        GameObject money = Object.Instantiate(drops[5], new Vector3(-3, 0.5f, 6), Quaternion.identity);
+        key.SetActive(false);
+        money.SetActive(false);
+
+        gc.Levels = new Game_Controller.Level_Design[35];
+        for (int n = 0; n < gc.Levels.Length; n++)
+        {
+            int guards = 1 + Mathf.Min(n, 15) / 4;
+            L first = locks[n % 4];
+            var d = gc.Levels[n] = new Game_Controller.Level_Design
+            {
+                Level_name = "Level " + (n + 1),
+                E_NotAlert = n == 0 ? 1 : 0,
+                Tip = Make.Go("Tip" + (n + 1), hud, false),
+                Prisoners = n <= 2 ? prisoners : null,
+                PlayerInJail_Pos = new GameObject[0],
+                DoorstoBeOpened = new[] { cell },
+                PlayerStartPosition = start,
+                LockPickUp_Door = points[L.LockPickUp],
+                Passcode_Door = points[L.Passcode],
+                Laptop_Access = points[L.Laptop],
+                Door_forPickuP = pickDoor,
+                Doorfor_Pass = passDoor,
+                First_Lock = first,
+                Sec_Lock = n >= 8 && first != L.None ? locks[(n + 1) % 3] : L.None,
+                Third_Lock = L.None,
+                EnemyPostions = new GameObject[guards],
+                E_Pos = new Game_Controller.Enemy_Move_Points[guards],
+                ExtraObjs = n == 0 ? new[] { tutorial } : n % 5 == 4 ? new[] { key, money } : new GameObject[0],
+                Btns_ToTurnOff = new GameObject[0],
+                Timer = 180 + 20 * (n % 20),
+                Door_LockPick_Time = 60,
+                GameComplete_Chk = first == L.None,
+            };
+            for (int i = 0; i < guards; i++)
+            {
+                d.EnemyPostions[i] = Make.Go($"L{n + 1}_Guard{i + 1}", level).At(i % 2 == 0 ? -3 : 3, 0, 10 + 5 * i);
+                d.EnemyPostions[i].transform.rotation = Quaternion.Euler(0, 180, 0);
+                bool walk = i % 2 == 1;
+                d.E_Pos[i] = new Game_Controller.Enemy_Move_Points
+                {
+                    Walk = walk,
+                    AttackType = weapons[Mathf.Min(3, (n % 20 + i) / 5)],
+                    Move_Pos = walk ? new[] { Make.Go("WalkPoint", d.EnemyPostions[i]).At(3, 0, 10 + 5 * i), Make.Go("WalkPoint", d.EnemyPostions[i]).At(8, 0, 10 + 5 * i) } : new GameObject[0],
+                };
+            }
+        }
+    }
+
+    static GameObject Tutorial(GameObject level, GameObject hud)
+    {
+        GameObject go = Make.Go("Tutorial", level, false);
+        var t = go.AddComponent<MainTutorial>();
+        t.Gameplay = hud;
+        t.Player = null;
+        t.Panels = new[] { "StartPanel", "EnemyPanel", "KeypadPanel" }.Select(n => Make.Go(n, go, false)).ToArray();
+        Make.Button("StartGame", t.Panels[0], t.Start_Game);
+        Make.Button("KillEnemy", t.Panels[1], t.Enemy_Tutorial_Kill);
+        Make.Button("FindKeyPad", t.Panels[2], t.Find_KeyPad);
+        return go;
+    }
+
+    /// <summary>The lock point, the dog, the security camera, the police cruiser, lasers and walls.</summary>
+    static void World(Game_Controller gc, GameObject level)
+    {
+        GameObject lockPoint = gc.Lock_Scene_Changer = Make.Go("Lock_Scene_Changer", active: false);
+        Box<BoxCollider>(lockPoint, 1.5f, 2f, 1.5f).center = new Vector3(0, 1, 0);
+        lockPoint.AddComponent<MeshRenderer>();
+        var lc = lockPoint.AddComponent<Lock_Changer>();
+        lc.Lock = Make.Go("Lock", gc.Gameplay, false);
+        lc.CodePanel = Make.Go("CodePanel", gc.Gameplay, false);
+        lc.Laptop = Make.Go("Laptop", gc.Gameplay, false);
+        lc.MSG = Make.Go("FindCodeMsg", gc.Gameplay, false);
+        lc.PlayerIndicator = Make.Go("PlayerIndicator", lockPoint, false);
+        lc.Indi = Make.Go("Indi", lockPoint, false);
+        lc.Star = Make.Go("Star", lockPoint, false);
+        lc.OtherObjs = new[] { gc.Locator };
+        gc.F_Lock = lc.Lock;
+        gc.C_Lock = lc.CodePanel;
+
+        GameObject dog = Make.Go("Dog", level, tag: "Dog").At(12, 0, 20);
+        dog.AddComponent<Animation>();
+        dog.AddComponent<NavMeshAgent>().speed = 1;
+        dog.AddComponent<AudioSource>();
+        Box<BoxCollider>(dog, 0.5f, 1f, 1f).center = new Vector3(0, 0.5f, 0);
+        dog.AddComponent<Rigidbody>().isKinematic = true;
+        var db = dog.AddComponent<DogBehaviour>();
+        db.SB = DogBehaviour.StartBehviour.Walking;
+        db.Des = new[] { Make.Go("DogPoint1", level).At(12, 0, 24), Make.Go("DogPoint2", level).At(16, 0, 24) };
+        db.BloodEffect = Effect("BloodEffect", dog).gameObject;
+        db.body = Make.Go("body", dog);
+        GameObject jaw = Make.Go("bone1", dog).At(12, 0.5f, 20.6f);
+        db.Jaw = Box<BoxCollider>(jaw, 0.3f, 0.3f, 0.3f, enabled: false);
+        db.DogSounds = Clips("DogSound", 4);
+
+        GameObject cctv = Make.Go("CCTV", level).At(-12, 3, 20);
+        GameObject move = Make.Go("Move", cctv, tag: "Cam");
+        move.AddComponent<CCTV_CAM>();
+        GameObject camView = Make.Go("View", move);
+        var alertEye = Make.Go("AlertEye", move, false);
+        var near = View("CloseCollision", camView, 4f);
+        var farView = View("FarCollision", camView, 8f);
+        foreach (var (v, other) in new[] { (near, farView), (farView, near) })
+        {
+            v.tag = "Cam";
+            v.Other_Eye = other.gameObject;
+            v.AlertEye = alertEye;
+            v.Parent = move;
+        }
+        camView.transform.localRotation = Quaternion.Euler(0, 180, 0);
+        camView.transform.localPosition = new Vector3(0, -2.5f, 0);
+
+        GameObject car = Make.Go("PoliceCar", level).At(20, 0, 40);
+        GameObject carView = Make.Go("View", car);
+        var siren1 = View("CarView1", carView, 6f);
+        var siren2 = View("CarView2", carView, 3f);
+        siren1.Other_Eye = siren2.gameObject;
+        siren2.Other_Eye = siren1.gameObject;
+        gc.P_Cruiser = new[] { siren1.gameObject };
+
+        GameObject lasers = Make.Go("LaserSwitch", level, tag: "LaserSwitch").At(0, 0, 40);
+        lasers.AddComponent<MeshRenderer>().enabled = false;
+        GameObject beam = Make.Go("LaserBeam", lasers, tag: "Laser");
+        beam.AddComponent<LineRenderer>().enabled = false;
+        Box<CapsuleCollider>(beam, 0.05f, 4f, 0, true, false);
+        Make.Go("arrow1", level).AddComponent<MeshRenderer>().enabled = false;
+
+        GameObject wall = Make.Go("Wall", level, tag: "Wall").At(-8, 1, 10);
+        Box<BoxCollider>(wall, 0.4f, 2f, 4f);
+        wall.transform.rotation = Quaternion.Euler(0, 90, 0);
+    }
+
+    /// <summary>First_Anim -> Level_AnimController -> Animation_Controller -> the Gameplay HUD.</summary>
+    static void StartChain(GameObject hud)
+    {
+        GameObject first = Make.Go("First_Anim");
+        var fa = first.AddComponent<First_Anim>();
+        fa.FirstAnim = Make.Go("FirstAnim", first, false);
+        fa.G_Btn = Make.Go("G_Btn", first, false);
+        GameObject lac = Make.Go("Level_AnimController", active: false);
+        fa.Level_AController = lac;
+        var la = lac.AddComponent<Level_AnimController>();
+        la.LevelAnimations = new GameObject[3];
+        la.Third_Lvl_StartAnim = Make.Go("Third_Lvl_StartAnim", lac, false);
+        la.Second_Level_Anim = Make.Go("Second_Level_Anim", lac, false);
+        GameObject anim = Make.Go("GameplayStart", lac, false);
+        la.Gameplay = anim;
+        var ac = anim.AddComponent<Animation_Controller>();
+        ac.Gameplay = hud;
+        ac.Animation = Make.Go("Level3Replay", anim, false);
+        ac.area = Make.Go("Area", anim);
+    }
+}
