@@ -55,6 +55,7 @@ public static class GameplayScene
         Box<BoxCollider>(enemy, 0.6f, 2f, 0.6f).center = new Vector3(0, 1, 0);
         enemy.AddComponent<Rigidbody>().isKinematic = true;
         var e = enemy.AddComponent<Enemy_Behaviour>();
+        e.Enemy_CurrentState = EnemyCommonBehaviour.Enemy_Behavior.Idle;
         e.EnemyHat = Make.Go("Hat", enemy);
         foreach (string part in new[] { "JacketA", "JacketB", "TShirt1", "TShirt2", "Body" }) Make.Go(part, enemy, false);
         e.Enemy_E = Make.Go("Enemy_E", enemy, false);
@@ -343,7 +344,7 @@ public static class GameplayScene
                 Third_Lock = L.None,
                 EnemyPostions = new GameObject[guards],
                 E_Pos = new Game_Controller.Enemy_Move_Points[guards],
-                ExtraObjs = n == 0 ? new[] { tutorial } : n % 5 == 4 ? new[] { key, money } : new GameObject[0],
+                ExtraObjs = n == 0 ? new[] { tutorial } : first == L.None ? new[] { key, money } : new GameObject[0],
                 Btns_ToTurnOff = new GameObject[0],
                 Timer = 180 + 20 * (n % 20),
                 Door_LockPick_Time = 60,

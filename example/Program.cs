@@ -29,11 +29,15 @@ public static class Program
             if ((line = Console.ReadLine()) == null) break;
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
-            try { Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+            try { Run(Words(line)); }
             catch (Exception e) { Console.WriteLine("! " + e.Message); }
         }
         if (Host.QuitRequested) Console.WriteLine("Application quit");
     }
+
+    /// <summary>A command's words; "quoted words" stay one (an object name with spaces).</summary>
+    public static string[] Words(string line) =>
+        System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 
     /// <summary>Runs one typed command.</summary>
     public static void Run(string[] c)

@@ -26,7 +26,7 @@ public abstract class SceneTest : EngineTest
     protected SceneTest() => Program.RegisterScenes();
 
     protected static void Load(string scene) => Program.Run(new[] { "load", scene });
-    protected static void Do(string command) => Program.Run(command.Split(' '));
+    protected static void Do(string command) => Program.Run(Program.Words(command));
     protected static GameObject Obj(string name) => Program.Any(name);
     protected static T Get<T>(string name) => Program.Any(name).GetComponent<T>();
     protected static bool Shown(string name) => Program.Any(name).activeInHierarchy;

@@ -32,7 +32,7 @@ namespace UnityEngine
             foreach (GameObject go in all.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             all.Clear(); scenes.Clear(); destroys.Clear(); loads.Clear(); Log.Clear(); Urls.Clear();
             pendingScene = null; QuitRequested = false; active = default;
-            Time.time = 0; Time.timeScale = 1; frame = 0;
+            Time.time = 0; Time.timeScale = 1; Time.frameStep = 0.02f; frame = 0;
             Input.Reset(); Physics.pairs.Clear();
             Social.Active = null;
         }
