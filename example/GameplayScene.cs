@@ -58,11 +58,10 @@ public static class GameplayScene
         e.Enemy_CurrentState = EnemyCommonBehaviour.Enemy_Behavior.Idle;
         e.EnemyHat = Make.Go("Hat", enemy);
         foreach (string part in new[] { "JacketA", "JacketB", "TShirt1", "TShirt2", "Body" }) Make.Go(part, enemy, false);
-        e.Enemy_E = Make.Go("Enemy_E", enemy, false);
         e.FC = Make.Go("FC", enemy);
         Box<BoxCollider>(e.FC, 0.8f, 2f, 0.8f, true).center = new Vector3(0, 1, 0);
         e.FC.AddComponent<Enemy_FrontView>();
-        GameObject eyes = Make.Go("Eyes", enemy).At(0, 1.6f, 0);
+        GameObject eyes = e.Enemy_E = Make.Go("Eyes", enemy, false).At(0, 1.6f, 0);
         eyes.AddComponent<Enemy_Eyes>();
         GameObject view = Make.Go("View", eyes);
         view.transform.localScale = new Vector3(0.5f, 1.25f, 0.1f);
@@ -443,7 +442,7 @@ public static class GameplayScene
         Box<CapsuleCollider>(beam, 0.05f, 4f, 0, true, false);
         Make.Go("arrow1", level).AddComponent<MeshRenderer>().enabled = false;
 
-        GameObject wall = Make.Go("Wall", level, tag: "Wall").At(-8, 1, 10);
+        GameObject wall = Make.Go("CoverWall", level, tag: "Wall").At(-8, 1, 10);
         Box<BoxCollider>(wall, 0.4f, 2f, 4f);
         wall.transform.rotation = Quaternion.Euler(0, 90, 0);
     }

@@ -138,4 +138,140 @@ public class GameplayTests : SceneTest
         for (int i = 0; i < 3; i++) Do("send Player Throw_Rock");
         Assert.False(Shown("Throw"));
     }
+
+    [Fact]
+    public void J16_Stealth_takedown_of_the_nearest_calm_guard()
+    {
+        Level(12);
+        GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
+        Do("move Player -3 0 12");
+        Do("wait 0.1");
+        Assert.Same(guard, Indicator.Instance.Target);
+        Assert.True(Shown("Stealth"));
+        Do("click Stealth");
+        Do("wait 1");
+        Assert.True(guard.GetComponent<Enemy_Behaviour>().Victim);
+        Assert.Contains("StealthKill", PB.Player_Anim.triggers);
+        Assert.Contains("StealthAttack", guard.GetComponent<Animator>().triggers);
+        Do("send Player ReachEnemy");
+        Do("send \"Enemy 1(Clone)\" Destroy_Assinated");
+        Assert.Equal("2", Text("EnemiesLeft"));
+        Assert.True(Shown("Pistol(Clone)"));
+        Do("send Player StopStealth_Attack");
+        Do("wait 2");
+        Assert.False(guard);
+
+        Do("click StealthOff");
+        Assert.False(PB.StealthMode_check);
+        Assert.True(Shown("StealthOn"));
+        Do("click StealthOn");
+        Assert.True(PB.StealthMode_check);
+    }
+
+    [Fact]
+    public void J17_Cover_call_and_wall_grab()
+    {
+        Level(12);
+        Do("move Player -7.9 0 10.5");
+        Do("wait 0.1");
+        Assert.True(Shown("TakeCover"));
+        Do("click TakeCover");
+        Assert.True(PB.In_Cover);
+        Assert.False(Shown("Crouch"));
+        Assert.True(Get<Camera_Follow>("CameraRig").Cover_Chk);
+        Do("send Player Rotate_withWall");
+        Assert.Equal(90f, Obj("Player").transform.eulerAngles.y, 1);
+        Do("click Call");
+        GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
+        var eb = guard.GetComponent<Enemy_Behaviour>();
+        Do("wait 6");
+        Assert.True(eb.EnemyHeard);
+        Assert.True(Shown("Wall"));
+        Do("click Wall");
+        Assert.Contains("TurnL", guard.GetComponent<Animator>().triggers);
+        Do("move \"Enemy 1(Clone)\" -7.9 0 11");
+        Do("wait 0.1");
+        Assert.Same(Obj("Player").transform, guard.transform.parent);
+        Assert.False(Get<Camera_Follow>("CameraRig").Cover_Chk);
+        Do("send \"Enemy 1(Clone)\" Grab_Fall");
+        Do("wait 2");
+        Assert.Equal("2", Text("EnemiesLeft"));
+        Do("click MoveOutCover");
+        Assert.False(PB.In_Cover);
+    }
+
+    [Fact]
+    public void J18_Night_vision_shows_the_lasers()
+    {
+        Level(5);
+        Do("click NightVision");
+        Assert.True(Get<UnityStandardAssets.ImageEffects.ScreenOverlay>("PlayerCam").enabled);
+        Assert.True(Get<LineRenderer>("LaserBeam").enabled);
+        Assert.True(Get<MeshRenderer>("arrow1").enabled);
+        Do("click NightVision");
+        Assert.False(Get<UnityStandardAssets.ImageEffects.ScreenOverlay>("PlayerCam").enabled);
+        Assert.False(Get<LineRenderer>("LaserBeam").enabled);
+    }
+
+    [Fact]
+    public void J19_Pickups_give_weapons_cash_health_and_the_key_completes()
+    {
+        Level(4);
+        Do("move Player -3 0 6");
+        Do("wait 0.1");
+        Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
+        Assert.True(Shown("Cash_Msg"));
+        PB.Damage(30);
+        Object.Instantiate(GC.Drop_Objs[4], new Vector3(0, 0.5f, 0), Quaternion.identity);
+        Object.Instantiate(GC.Drop_Objs[0], new Vector3(0, 0.5f, 0), Quaternion.identity);
+        Do("move Player 0 0 0");
+        Do("wait 0.1");
+        Assert.Equal("100%", Text("Health"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Weapon"));
+        Assert.True(Shown("WeaponChange"));
+        Object.Instantiate(GC.Drop_Objs[1], new Vector3(0, 0.5f, 0), Quaternion.identity);
+        Object.Instantiate(GC.Drop_Objs[2], new Vector3(0, 0.5f, 0), Quaternion.identity);
+        Do("wait 0.1");
+        Assert.Equal(3, PlayerPrefs.GetInt("Weapon"));
+        Assert.True(PB.Rifle_Check);
+        Do("move Player 3 0 6");
+        Do("wait 1.5");
+        Assert.True(Shown("Lvl_Completed"));
+    }
+
+    [Fact]
+    public void J20_Hits_take_health_and_continue_brings_the_player_back()
+    {
+        Level(4);
+        GameObject guard = Guards.Single();
+        Do("move Player -3 0 9.2");
+        Do("send \"Enemy 1(Clone)\" Weapon_Active");
+        Do("wait 0.1");
+        Assert.Equal("95%", Text("Health"));
+        Assert.Equal(0.95f, Get<Image>("LifeBar").fillAmount, 3);
+        for (int i = 0; i < 20; i++) PB.Damage(5);
+        Assert.Equal("BRUTAL GUARDS ATTACKS MADE YOU PASS OUT.", Text("GO_Msg"));
+        Do("wait 2");
+        Assert.True(Shown("Lvl_Failed"));
+        Do("click CashContinue");
+        Assert.Equal("SORRY,NOT ENOUGH CASH!", Text("Msg_Txt"));
+        Assert.False(Shown("Continue"));
+        Do("click VideoContinue");
+        Do("click Continue");
+        Assert.False(Shown("Lvl_Failed"));
+        Assert.True(Shown("Gameplay_Panel"));
+        Assert.Contains("Return", PB.Player_Anim.triggers);
+    }
+
+    [Fact]
+    public void J20_Cash_continue_costs_500()
+    {
+        Level(4);
+        PlayerPrefs.SetInt("Cash", 600);
+        GC.Level_GameOver("ENEMY");
+        Do("wait 2");
+        Do("click CashContinue");
+        Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
+        Assert.True(Shown("Continue"));
+    }
 }
