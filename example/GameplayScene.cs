@@ -121,7 +121,7 @@ public static class GameplayScene
 
         Player player = MakePlayer(hud);
         Hud(gc, hud, player);
-        Levels(gc, level, hud);
+        Levels(gc, level, hud, player.go);
         World(gc, level);
         StartChain(hud);
     }
@@ -286,7 +286,7 @@ public static class GameplayScene
     }
 
     /// <summary>Guard weapons, lock order, timer and the extra objects of each level, from a few numbers.</summary>
-    static void Levels(Game_Controller gc, GameObject level, GameObject hud)
+    static void Levels(Game_Controller gc, GameObject level, GameObject hud, GameObject player)
     {
         string[] weapons = { "Unarmed", "Knife", "Pistol", "Rifle" };
         L[] locks = { L.LockPickUp, L.Passcode, L.Laptop, L.None };
@@ -313,7 +313,7 @@ public static class GameplayScene
             p.AddComponent<Animator>();
             p.AddComponent<Prisoner_State>().Enemy_State = (Prisoner_State.State)i;
         }
-        GameObject tutorial = Tutorial(level, hud);
+        GameObject tutorial = Tutorial(level, hud, player);
         GameObject key = Object.Instantiate(drops[3], new Vector3(3, 0.5f, 6), Quaternion.identity);
         GameObject money = Object.Instantiate(drops[5], new Vector3(-3, 0.5f, 6), Quaternion.identity);
         key.SetActive(false);
@@ -364,12 +364,12 @@ public static class GameplayScene
         }
     }
 
-    static GameObject Tutorial(GameObject level, GameObject hud)
+    static GameObject Tutorial(GameObject level, GameObject hud, GameObject player)
     {
         GameObject go = Make.Go("Tutorial", level, false);
         var t = go.AddComponent<MainTutorial>();
         t.Gameplay = hud;
-        t.Player = null;
+        t.Player = player;
         t.Panels = new[] { "StartPanel", "EnemyPanel", "KeypadPanel" }.Select(n => Make.Go(n, go, false)).ToArray();
         Make.Button("StartGame", t.Panels[0], t.Start_Game);
         Make.Button("KillEnemy", t.Panels[1], t.Enemy_Tutorial_Kill);
@@ -399,14 +399,14 @@ public static class GameplayScene
         dog.AddComponent<Animation>();
         dog.AddComponent<NavMeshAgent>().speed = 1;
         dog.AddComponent<AudioSource>();
-        Box<BoxCollider>(dog, 0.5f, 1f, 1f).center = new Vector3(0, 0.5f, 0);
+        Box<BoxCollider>(dog, 0.6f, 1.6f, 1.2f).center = new Vector3(0, 0.8f, 0);
         dog.AddComponent<Rigidbody>().isKinematic = true;
         var db = dog.AddComponent<DogBehaviour>();
         db.SB = DogBehaviour.StartBehviour.Walking;
         db.Des = new[] { Make.Go("DogPoint1", level).At(12, 0, 24), Make.Go("DogPoint2", level).At(16, 0, 24) };
         db.BloodEffect = Effect("BloodEffect", dog).gameObject;
         db.body = Make.Go("body", dog);
-        GameObject jaw = Make.Go("bone1", dog).At(12, 0.5f, 20.6f);
+        GameObject jaw = Make.Go("bone1", dog).At(12, 0.5f, 20.8f);
         db.Jaw = Box<BoxCollider>(jaw, 0.3f, 0.3f, 0.3f, enabled: false);
         db.DogSounds = Clips("DogSound", 4);
 
@@ -443,7 +443,7 @@ public static class GameplayScene
         Make.Go("arrow1", level).AddComponent<MeshRenderer>().enabled = false;
 
         GameObject wall = Make.Go("CoverWall", level, tag: "Wall").At(-8, 1, 10);
-        Box<BoxCollider>(wall, 0.4f, 2f, 4f);
+        Box<BoxCollider>(wall, 4f, 2f, 0.4f);
         wall.transform.rotation = Quaternion.Euler(0, 90, 0);
     }
 

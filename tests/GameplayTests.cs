@@ -274,4 +274,276 @@ public class GameplayTests : SceneTest
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
         Assert.True(Shown("Continue"));
     }
+
+    static void Shoot(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Do("send Player StartFlash");
+            Do("wait 0.6");
+        }
+    }
+
+    [Fact]
+    public void J21_Guards_patrol_notice_chase_attack_and_die()
+    {
+        Level(12);
+        GameObject walker = Guards.Single(g => g.GetComponent<Enemy_Behaviour>().StartState == Enemy_Behaviour.Enemy_StartState.Walk2D);
+        Do("wait 8");
+        Assert.True(walker.transform.position.x > 5);
+
+        GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
+        var eb = guard.GetComponent<Enemy_Behaviour>();
+        Do("click StealthOff");
+        Do("move Player -3 0 13.2");
+        Do("axis Vertical -1");
+        Do("wait 0.1");
+        Do("axis Vertical 0");
+        Assert.True(eb.Alert_Chk);
+        Do("wait 1.5");
+        Assert.True(guard.GetComponent<Animator>().GetBool("PistolFire"));
+        Assert.Equal(Obj("Player").transform.position.x, guard.GetComponent<UnityEngine.AI.NavMeshAgent>().destination.x, 1);
+    }
+
+    [Fact]
+    public void J21_Bullets_kill_the_last_guard_who_drops_by_weapon_and_completes_the_level()
+    {
+        PlayerPrefs.SetInt("UnlockedLevels", 4);
+        Level(4, weapon: 3);
+        Do("click WeaponChange");
+        Do("click WeaponChange");
+        Do("move Player -3 0 5");
+        Shoot(1);
+        Assert.Equal(0.75f, Get<Image>("HealthBar").fillAmount, 3);
+        Shoot(3);
+        Assert.True(Guards.Single().GetComponent<Animator>().GetBool("Death"));
+        Assert.Equal("0", Text("EnemiesLeft"));
+        Do("wait 4");
+        Assert.True(Shown("Lvl_Completed"));
+        Assert.Empty(Guards);
+        Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevels"));
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void J22_Dog_walks_chases_bites_and_dies_on_the_third_bullet()
+    {
+        Level(4, weapon: 3);
+        var dog = Get<DogBehaviour>("Dog");
+        Do("wait 1");
+        Assert.True(dog.transform.position.z > 20.5f);
+        Do("click WeaponChange");
+        Do("click WeaponChange");
+        Do("move Player 11.8 0 17");
+        Do("wait 2");
+        Assert.True(dog.Alert_Chk);
+        Assert.Equal("Graze", dog.GetComponent<Animation>().playing);
+        Assert.Equal("96%", Text("Health"));
+        Shoot(2);
+        Assert.True(dog);
+        Shoot(1);
+        Assert.Equal("FallDown", dog.GetComponent<Animation>().playing);
+        Do("wait 3");
+        Assert.False(dog);
+    }
+
+    [Fact]
+    public void J23_Guard_view_grows_shrinks_on_obstacles_and_sees_the_player()
+    {
+        Level(4);
+        GameObject guard = Guards.Single();
+        Transform view = guard.transform.Find("Eyes/View");
+        Do("move CoverWall -30 1 6");
+        Do("wait 1");
+        Assert.Equal(1.5f, view.localScale.z, 1);
+        Quaternion before = view.parent.localRotation;
+        Do("wait 0.1");
+        Assert.NotEqual(before, view.parent.localRotation);
+        Do("move CoverWall -3 1 6");
+        Do("wait 0.1");
+        Assert.True(view.localScale.z < 0.2f);
+        Do("move CoverWall -30 1 6");
+        Do("wait 3");
+        Assert.True(view.localScale.z > 0.5f);
+        Do("move Player -3 0 7");
+        Do("wait 0.2");
+        Assert.True(guard.GetComponent<Enemy_Behaviour>().Alert_Chk);
+    }
+
+    [Fact]
+    public void J23_Security_camera_loses_the_level_and_resumes_unless_hacked()
+    {
+        Level(5);
+        var cctv = Get<CCTV_CAM>("Move");
+        float angle = Obj("Move").transform.localEulerAngles.y;
+        Do("wait 0.5");
+        Assert.NotEqual(angle, Obj("Move").transform.localEulerAngles.y);
+        Do("move Player -12 0 17");
+        Do("wait 0.1");
+        Assert.False(cctv.Moving);
+        Assert.Equal("THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.", Text("GO_Msg"));
+        Do("move Player 0 0 0");
+        Do("wait 15.2");
+        Assert.True(cctv.Moving);
+
+        Do("send Move Hack_Cam");
+        Do("move Player -12 0 17");
+        Do("wait 0.5");
+        Assert.False(cctv.Moving);
+        Assert.True(cctv.Hacked);
+
+        Do("send Game_Controller Alert_AllCrusiers");
+        Do("wait 0.1");
+        Assert.DoesNotContain(Host.Objects, g => g.name == "CarView1");
+    }
+
+    [Fact]
+    public void J24_A_landed_rock_calls_the_nearest_guard()
+    {
+        Level(12);
+        Do("move CoverWall -7.9 1 20");
+        Do("move Player -7.9 0 16");
+        Do("send Player Throw_Rock");
+        Do("wait 1");
+        GameObject guard = Guards.OrderBy(g => g.transform.position.z).Last();
+        Assert.Contains("Heard", guard.GetComponent<Animator>().triggers);
+        Do("wait 1");
+        Assert.True(guard.GetComponent<Enemy_Behaviour>().EnemyHeard);
+        Assert.False(guard.GetComponent<Enemy_Behaviour>().Called);
+    }
+
+    [Fact]
+    public void J25_Level_end_panels_pause_tips_and_messages()
+    {
+        Level(4);
+        Do("click Pause");
+        Assert.True(Shown("Lvl_Paused"));
+        Assert.Equal(0f, Time.timeScale);
+        Do("click Resume");
+        Assert.Equal(1f, Time.timeScale);
+        Do("send Game_Controller Level_GameOver_Text WINDOW");
+        Assert.Equal("A GUARD SAW YOU AND CALLED FOR BACKUP.", Text("GO_Msg"));
+        Do("send Game_Controller Show_Tip");
+        Assert.True(Shown("TipText"));
+        Do("wait 8");
+        Assert.False(Shown("TipText"));
+        Do("send Game_Controller Show_Tip");
+        Assert.False(Shown("TipText"));
+        Do("send Game_Controller StealthTip");
+        Assert.True(Shown("StealthTip"));
+        Do("send Game_Controller Cash_Picked");
+        Assert.True(Shown("Cash_Msg"));
+        GC.Open_ContinuePanel();
+        Do("click ContinueGame");
+        Assert.True(Shown("JoyStick"));
+        Assert.False(Shown("Continue_Panel"));
+        Do("click Pause");
+        Do("click PausedRestart");
+        Do("wait 0.1");
+        Assert.Equal("Gameplay", Scene);
+        Assert.Equal(1f, Time.timeScale);
+        Do("click Pause");
+        Do("click PausedMenu");
+        Assert.Equal("Menu", Scene);
+        Assert.Equal(0, PlayerPrefs.GetInt("Gameplay_Check"));
+    }
+
+    [Fact]
+    public void J26_Doors_open_and_carve()
+    {
+        Level(6);
+        Do("wait 1.5");
+        Assert.True(Get<UnityEngine.AI.NavMeshObstacle>("CellDoor").carving);
+        GC.Open_PickUPDoor();
+        GC.Open_PassDoor();
+        Assert.True(Get<Animator>("PickDoor").enabled);
+        Assert.True(Get<Animator>("PassDoor").enabled);
+        Do("wait 1.6");
+        Assert.True(Get<UnityEngine.AI.NavMeshObstacle>("PassDoor").carveOnlyStationary);
+        Do("send PickDoor Door_NavMeshObstacle");
+        Assert.Equal(0.25f, Get<UnityEngine.AI.NavMeshObstacle>("PickDoor").carvingTimeToStationary);
+    }
+
+    [Fact]
+    public void J32_Intro_plays_once_then_the_level_intro_or_gameplay()
+    {
+        PlayerPrefs.SetInt("Level", 3);
+        Load("Gameplay");
+        Assert.True(Shown("FirstAnim"));
+        Assert.False(Shown("Gameplay"));
+        Do("send First_Anim Start_GamePlay");
+        Assert.True(Shown("Third_Lvl_StartAnim"));
+        Load("Gameplay");
+        Assert.False(Shown("First_Anim"));
+        Assert.True(Shown("Gameplay"));
+        PlayerPrefs.SetInt("Lvl3", 1);
+        Load("Gameplay");
+        Assert.True(Shown("Level3Replay"));
+        Assert.False(Shown("Area"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Lvl3"));
+    }
+
+    [Fact]
+    public void J32_Tutorial_panels_start_first_guard_and_keypad()
+    {
+        Level(1);
+        Assert.True(Shown("StartPanel"));
+        Do("click StartGame");
+        Assert.True(Shown("Gameplay"));
+        Do("move Player -3 0 3");
+        Do("wait 0.1");
+        Assert.True(Shown("EnemyPanel"));
+        Assert.False(Shown("Gameplay"));
+        Do("click KillEnemy");
+        Assert.True(Shown("Gameplay"));
+        Do("send Tutorial Active_Panel3");
+        Assert.True(Shown("KeypadPanel"));
+        Do("click FindKeyPad");
+        Assert.False(Shown("KeypadPanel"));
+    }
+
+    [Fact]
+    public void J3_Mission_two_offsets_the_level()
+    {
+        PlayerPrefs.SetInt("FirstAnim", 1);
+        PlayerPrefs.SetInt("Level", 1);
+        Load("Menu");
+        Do("click Play");
+        Do("click Mission2");
+        Load("Gameplay");
+        Assert.Equal(20, GC.LevelNo);
+        Assert.Equal("21", Text("LevelNo"));
+        Assert.True(Shown("Gameplay"));
+    }
+
+    [Fact]
+    public void J4_Finishing_the_newest_level_unlocks_the_next_on_the_level_screen()
+    {
+        PlayerPrefs.SetInt("UnlockedLevels", 4);
+        Level(3);
+        GC.Level_Complete();
+        Do("wait 1.1");
+        Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevels"));
+        Level(4);
+        GC.Level_Complete();
+        Do("wait 1.1");
+        Do("click Next");
+        Do("wait 0.1");
+        Assert.True(Shown("LevelScreen"));
+        Assert.True(Get<Button>("Stage5").interactable);
+        Assert.False(Get<Button>("Stage6").interactable);
+    }
+
+    [Fact]
+    public void J9_Music_plays_in_a_level_only_when_on()
+    {
+        Constants.setMusic(1);
+        Level(4);
+        var music = Get<AudioSource>("GameController");
+        Assert.False(music.isPlaying);
+        Constants.setMusic(0);
+        Level(4);
+        Assert.True(music.isPlaying);
+        Assert.Equal("GamePlayMusic", music.clip.name);
+    }
 }

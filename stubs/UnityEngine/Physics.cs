@@ -1,5 +1,5 @@
-// Stand-in for Unity's physics: colliders are world-space boxes from their size and the object's
-// scale (no gravity, nothing blocks); overlapping pairs get collision or trigger messages.
+// Stand-in for Unity's physics: colliders are world-space boxes around their size, the object's
+// scale and rotation (no gravity, nothing blocks); overlapping pairs get collision or trigger messages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,8 +18,10 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = Vector3.Scale(Size, transform.lossyScale) / 2f;
-                s = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+                Vector3 e = Vector3.Scale(Size, transform.lossyScale) / 2f;
+                Quaternion q = transform.rotation;
+                Vector3 x = q * new Vector3(e.x, 0, 0), y = q * new Vector3(0, e.y, 0), z = q * new Vector3(0, 0, e.z);
+                Vector3 s = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x), Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
                 Vector3 c = transform.TransformPoint(center);
                 return (c - s, c + s);
             }

@@ -52,7 +52,12 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public Transform Find(string n) => children.Find(c => c.name == n);
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string n in path.Split('/')) if ((t = t?.children.Find(c => c.name == n)) == null) return null;
+            return t;
+        }
         public IEnumerator<Transform> GetEnumerator() => children.ToArray().AsEnumerable().GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
