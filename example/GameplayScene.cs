@@ -314,6 +314,9 @@ public static class GameplayScene
             p.AddComponent<Prisoner_State>().Enemy_State = (Prisoner_State.State)i;
         }
         GameObject tutorial = Tutorial(level, hud, player);
+        GameObject card = Make.Go("Card", level, false).At(4, 0.5f, 3);
+        Box<BoxCollider>(card, 0.5f, 0.5f, 0.5f);
+        card.AddComponent<Lock_Cards>();
         GameObject key = Object.Instantiate(drops[3], new Vector3(3, 0.5f, 6), Quaternion.identity);
         GameObject money = Object.Instantiate(drops[5], new Vector3(-3, 0.5f, 6), Quaternion.identity);
         key.SetActive(false);
@@ -323,7 +326,7 @@ public static class GameplayScene
         for (int n = 0; n < gc.Levels.Length; n++)
         {
             int guards = 1 + Mathf.Min(n, 15) / 4;
-            L first = locks[n % 4];
+            L first = locks[n % 4], second = n >= 8 && first != L.None ? locks[(n % 4 + 1) % 3] : L.None;
             var d = gc.Levels[n] = new Game_Controller.Level_Design
             {
                 Level_name = "Level " + (n + 1),
@@ -339,11 +342,11 @@ public static class GameplayScene
                 Door_forPickuP = pickDoor,
                 Doorfor_Pass = passDoor,
                 First_Lock = first,
-                Sec_Lock = n >= 8 && first != L.None ? locks[(n + 1) % 3] : L.None,
+                Sec_Lock = second,
                 Third_Lock = L.None,
                 EnemyPostions = new GameObject[guards],
                 E_Pos = new Game_Controller.Enemy_Move_Points[guards],
-                ExtraObjs = n == 0 ? new[] { tutorial } : first == L.None ? new[] { key, money } : new GameObject[0],
+                ExtraObjs = n == 0 ? new[] { tutorial } : first == L.None ? new[] { key, money } : first == L.Passcode || second == L.Passcode ? new[] { card } : new GameObject[0],
                 Btns_ToTurnOff = new GameObject[0],
                 Timer = 180 + 20 * (n % 20),
                 Door_LockPick_Time = 60,
@@ -384,15 +387,15 @@ public static class GameplayScene
         Box<BoxCollider>(lockPoint, 1.5f, 2f, 1.5f).center = new Vector3(0, 1, 0);
         lockPoint.AddComponent<MeshRenderer>();
         var lc = lockPoint.AddComponent<Lock_Changer>();
-        lc.Lock = Make.Go("Lock", gc.Gameplay, false);
-        lc.CodePanel = Make.Go("CodePanel", gc.Gameplay, false);
-        lc.Laptop = Make.Go("Laptop", gc.Gameplay, false);
+        lc.Lock = LockPick(gc, lockPoint);
+        lc.CodePanel = Keypad(gc.Gameplay);
+        lc.Laptop = Laptop(gc.Gameplay);
         lc.MSG = Make.Go("FindCodeMsg", gc.Gameplay, false);
         lc.PlayerIndicator = Make.Go("PlayerIndicator", lockPoint, false);
         lc.Indi = Make.Go("Indi", lockPoint, false);
         lc.Star = Make.Go("Star", lockPoint, false);
         lc.OtherObjs = new[] { gc.Locator };
-        gc.F_Lock = lc.Lock;
+        gc.F_Lock = lc.Lock.transform.Find("LockHolder/Pin").gameObject;
         gc.C_Lock = lc.CodePanel;
 
         GameObject dog = Make.Go("Dog", level, tag: "Dog").At(12, 0, 20);
@@ -445,6 +448,93 @@ public static class GameplayScene
         GameObject wall = Make.Go("CoverWall", level, tag: "Wall").At(-8, 1, 10);
         Box<BoxCollider>(wall, 4f, 2f, 0.4f);
         wall.transform.rotation = Quaternion.Euler(0, 90, 0);
+        LaserHack(gc.Gameplay, level);
+    }
+
+    static AudioSource Audio(GameObject go) => go.AddComponent<AudioSource>();
+
+    /// <summary>The lock-pick panel: a pin under a lock under the panel, tips and continue buttons.</summary>
+    static GameObject LockPick(Game_Controller gc, GameObject lockPoint)
+    {
+        GameObject panel = Make.Go("Lock", gc.Gameplay, false);
+        GameObject holder = Make.Go("LockHolder", panel);
+        GameObject pin = Make.Go("Pin", holder).At(1.8f, -0.8f, 0);
+        Audio(pin);
+        var mp = pin.AddComponent<Moving_Pin>();
+        mp.Lock = Make.Go("LockBody", holder).At(4, 0, 0);
+        mp.OtherObjs = new[] { gc.Gameplay_Panel };
+        mp.Tip_Texts = new[] { Make.Go("PickTip", panel, false) };
+        mp.ContinueBtns = new[] { Make.Button("PickVideo", panel, mp.WatchVideo).gameObject, Make.Button("PickCash", panel, mp.EnoughCash).gameObject };
+        foreach (GameObject b in mp.ContinueBtns) b.SetActive(false);
+        mp.Lock_Sounds = Clips("LockSound", 1);
+        mp.Lock_Scene_Changer = lockPoint;
+        mp.Msg = Make.Text("PickMsg", panel);
+        Make.Button("Tap", panel, mp.Tap);
+        return panel;
+    }
+
+    static GameObject Keypad(GameObject hud)
+    {
+        GameObject panel = Make.Go("CodePanel", hud, false);
+        var cp = panel.AddComponent<CodePanel>();
+        cp.Code_Txt = Make.Text("Code_Txt", panel);
+        cp.Msg_Txt = Make.Text("CodeMsg", panel);
+        for (int d = 0; d <= 9; d++)
+        {
+            int digit = d;
+            Make.Button("Digit" + d, panel, () => cp.Press_Digit(digit));
+        }
+        return panel;
+    }
+
+    /// <summary>The laptop: five reels of five numbers, their targets and stop buttons.</summary>
+    static GameObject Laptop(GameObject hud)
+    {
+        GameObject panel = Make.Go("Laptop", hud, false);
+        Audio(panel);
+        var ch = panel.AddComponent<ComputerHack>();
+        Text[] Reel(int r) => Enumerable.Range(0, 5).Select(i => Make.Text($"Reel{r}_{i}", panel)).ToArray();
+        ch.T1 = Reel(1); ch.T2 = Reel(2); ch.T3 = Reel(3); ch.T4 = Reel(4); ch.T5 = Reel(5);
+        ch.T1_C = Make.Text("Target1", panel); ch.T2_C = Make.Text("Target2", panel); ch.T3_C = Make.Text("Target3", panel);
+        ch.T4_C = Make.Text("Target4", panel); ch.T5_C = Make.Text("Target5", panel);
+        ch.Msg = Make.Text("LaptopMsg", panel);
+        var clicks = new UnityEngine.Events.UnityAction[] { ch.Btn1_Click, ch.Btn2_Click, ch.Btn3_Click, ch.Btn4_Click, ch.Btn5_Click };
+        ch.Btn = Enumerable.Range(1, 5).Select(i => Make.Button("Stop" + i, panel, clicks[i - 1])).ToArray();
+        Text[] labels = ch.Btn.Select(b => Make.Text("Label", b.gameObject, "STOP")).ToArray();
+        ch.Btn1_T = labels[0]; ch.Btn2_T = labels[1]; ch.Btn3_T = labels[2]; ch.Btn4_T = labels[3]; ch.Btn5_T = labels[4];
+        ch.ContinueBtns = new[] { Make.Button("LaptopVideo", panel, ch.WatchVideo).gameObject, Make.Button("LaptopCash", panel, ch.EnoughCash).gameObject };
+        foreach (GameObject b in ch.ContinueBtns) b.SetActive(false);
+        ch.G = Make.Go("AccessGranted", hud, false);
+        ch.O = Make.Go("AccessOverlay", hud, false);
+        ch.Tip = Make.Go("LaptopTip", panel, false);
+        ch.Laptop_MSg = Make.Go("Laptop_MSg", hud, false);
+        ch.Sounds = Clips("HackSound", 3);
+        return panel;
+    }
+
+    /// <summary>The laser switch's hack: five wires, their cut halves and two rows of lights.</summary>
+    static void LaserHack(GameObject hud, GameObject level)
+    {
+        GameObject panel = Make.Go("LaserHack", hud, false);
+        Audio(panel);
+        var lh = panel.AddComponent<Laser_Hack>();
+        lh.Normal_Wire = Enumerable.Range(0, 5).Select(i => Make.Go("Wire" + i, panel)).ToArray();
+        lh.Cut_Wire = Enumerable.Range(0, 5).Select(i => Make.Go("CutWire" + i, panel, false)).ToArray();
+        lh.Above_Light = Enumerable.Range(0, 5).Select(i => Make.Image("AboveLight" + i, panel, false).gameObject).ToArray();
+        lh.Bottom_Light = Enumerable.Range(0, 5).Select(i => Make.Image("BottomLight" + i, panel, false).gameObject).ToArray();
+        for (int i = 0; i < 5; i++)
+        {
+            int wire = i;
+            Make.Button("Cut" + i, panel, () => lh.Wire_Cut(wire));
+        }
+        lh.Chance = Make.Text("Chance", panel, "2");
+        lh.Warning = Make.Text("Warning", panel);
+        lh.Msg = Make.Text("LaserMsg", panel);
+        lh.Sounds = Clips("LaserSound", 3);
+        lh.ContinueBtns = new[] { Make.Button("LaserVideo", panel, lh.WatchVideo).gameObject, Make.Button("LaserCash", panel, lh.EnoughCash).gameObject };
+        foreach (GameObject b in lh.ContinueBtns) b.SetActive(false);
+        GameObject laserSwitch = level.transform.Find("LaserSwitch").gameObject;
+        Make.Button("HackLasers", hud.transform.Find("Gameplay_Panel").gameObject, () => panel.SetActive(true), () => lh.Caller_Id(laserSwitch));
     }
 
     /// <summary>First_Anim -> Level_AnimController -> Animation_Controller -> the Gameplay HUD.</summary>

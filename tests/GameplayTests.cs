@@ -285,7 +285,7 @@ public class GameplayTests : SceneTest
     }
 
     [Fact]
-    public void J21_Guards_patrol_notice_chase_attack_and_die()
+    public void J21_Guards_patrol_chase_and_attack()
     {
         Level(12);
         GameObject walker = Guards.Single(g => g.GetComponent<Enemy_Behaviour>().StartState == Enemy_Behaviour.Enemy_StartState.Walk2D);
@@ -294,15 +294,26 @@ public class GameplayTests : SceneTest
 
         GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
         var eb = guard.GetComponent<Enemy_Behaviour>();
-        Do("click StealthOff");
-        Do("move Player -3 0 13.2");
-        Do("axis Vertical -1");
-        Do("wait 0.1");
-        Do("axis Vertical 0");
+        Do("move Player -3 0 16");
+        Do("send \"Enemy 1(Clone)\" Alert");
         Assert.True(eb.Alert_Chk);
         Do("wait 1.5");
         Assert.True(guard.GetComponent<Animator>().GetBool("PistolFire"));
         Assert.Equal(Obj("Player").transform.position.x, guard.GetComponent<UnityEngine.AI.NavMeshAgent>().destination.x, 1);
+    }
+
+    [Theory]
+    [InlineData(true, 1f, false)]
+    [InlineData(false, 0.3f, false)]
+    [InlineData(false, 1f, true)]
+    public void J21_A_guard_hears_a_running_player_only_outside_stealth_mode(bool stealth, float stick, bool heard)
+    {
+        Level(12);
+        if (!stealth) Do("click StealthOff");
+        Do("move Player -3 0 13.2");
+        Do("axis Vertical " + -stick);
+        Do("wait 0.1");
+        Assert.Equal(heard, Guards.OrderBy(g => g.transform.position.z).First().GetComponent<Enemy_Behaviour>().Alert_Chk);
     }
 
     [Fact]
