@@ -57,6 +57,7 @@ public static class GameplayScene
         var e = enemy.AddComponent<Enemy_Behaviour>();
         e.Enemy_CurrentState = EnemyCommonBehaviour.Enemy_Behavior.Idle;
         e.EnemyHat = Make.Go("Hat", enemy);
+        e.EnemyHat.AddComponent<Enemy_hat>();
         foreach (string part in new[] { "JacketA", "JacketB", "TShirt1", "TShirt2", "Body" }) Make.Go(part, enemy, false);
         e.FC = Make.Go("FC", enemy);
         Box<BoxCollider>(e.FC, 0.8f, 2f, 0.8f, true).center = new Vector3(0, 1, 0);
@@ -548,13 +549,17 @@ public static class GameplayScene
         fa.Level_AController = lac;
         var la = lac.AddComponent<Level_AnimController>();
         la.LevelAnimations = new GameObject[3];
+        la.LevelAnimations[0] = Cutscenes.Level1(lac, hud);
         la.Third_Lvl_StartAnim = Make.Go("Third_Lvl_StartAnim", lac, false);
         la.Second_Level_Anim = Make.Go("Second_Level_Anim", lac, false);
         GameObject anim = Make.Go("GameplayStart", lac, false);
         la.Gameplay = anim;
         var ac = anim.AddComponent<Animation_Controller>();
         ac.Gameplay = hud;
-        ac.Animation = Make.Go("Level3Replay", anim, false);
+        ac.Animation = Cutscenes.CoverTutorial("Level3Replay", anim, hud);
         ac.area = Make.Go("Area", anim);
+        Cutscenes.Intro(fa);
+        Cutscenes.Level2(la.Second_Level_Anim, hud);
+        Cutscenes.Level3(la.Third_Lvl_StartAnim, hud);
     }
 }

@@ -20,6 +20,7 @@ public class GameplayTests : SceneTest
         PlayerPrefs.SetInt("Weapon", weapon);
         PlayerPrefs.SetInt("Level", n);
         Load("Gameplay");
+        if (n == 1) Do("send Level1_Cutscene StartGameplay");
         Do("wait 1");
     }
 

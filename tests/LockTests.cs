@@ -15,6 +15,7 @@ public class LockTests : SceneTest
         PlayerPrefs.SetInt("SecFirstTime", 1);
         PlayerPrefs.SetInt("Level", n);
         Load("Gameplay");
+        if (n == 1) Do("send Level1_Cutscene StartGameplay");
         Do("wait 1");
     }
 
