@@ -10,7 +10,7 @@ using L = Game_Controller.Level_Design.Lock_Term;
 
 public static class GameplayScene
 {
-    static GameObject enemy, bullet, rock;
+    internal static GameObject enemy, bullet, rock;
     static GameObject[] drops;
 
     static AudioClip[] Clips(string name, int n) => Enumerable.Range(0, n).Select(i => Make.Clip(name + i)).ToArray();
@@ -29,7 +29,7 @@ public static class GameplayScene
     }
 
     /// <summary>The prefabs: made once, kept out of every scene, instantiated by the scripts.</summary>
-    static void Prefabs()
+    internal static void Prefabs()
     {
         if (enemy != null) return;
         bullet = Host.Prefab(Make.Go("Bullet"));
@@ -181,7 +181,6 @@ public static class GameplayScene
         pb.PlayerCam.AddComponent<Camera>();
         pb.PlayerCam.AddComponent<UnityStandardAssets.ImageEffects.ScreenOverlay>().enabled = false;
         look.AimCam = Make.Go("AimCam", rig);
-        look.root = rig.transform;
         look.P_Body1 = Make.Go("Spine1", go);
         look.P_Body2 = Make.Go("Spine2", look.P_Body1);
         look.Crosshair = Make.Go("Crosshair", hud, false);

@@ -14,6 +14,12 @@ public static class Program
         Host.Register("Loading", MenuScenes.Loading);
         Host.Register("Menu", MenuScenes.Menu);
         Host.Register("Gameplay", GameplayScene.Build);
+        Host.Register("Demo", StandaloneScenes.Demo);
+        Host.Register("MiniMap", StandaloneScenes.MiniMap);
+        Host.Register("Rts", StandaloneScenes.Rts);
+        Host.Register("Tween", StandaloneScenes.Tween);
+        Host.Register("Inventory", StandaloneScenes.Inventory);
+        Host.Register("Look", StandaloneScenes.Look);
     }
 
     public static void Main(string[] args)

@@ -106,19 +106,19 @@ namespace UnityEngine
         {
             get
             {
-                float r02 = 2 * (x * z + w * y), r22 = 1 - 2 * (x * x + y * y), r12 = 2 * (y * z - w * x);
-                float r10 = 2 * (x * y + w * z), r11 = 1 - 2 * (x * x + z * z);
-                float r00 = 1 - 2 * (y * y + z * z), r20 = 2 * (x * z - w * y);
-                float sx = Mathf.Clamp(-r12, -1, 1), ex, ey, ez;
-                ex = (float)Math.Asin(sx) * Deg;
-                if (Math.Abs(sx) > 0.99999f) { ey = (float)Math.Atan2(-r20, r00) * Deg; ez = 0; }
-                else { ey = (float)Math.Atan2(r02, r22) * Deg; ez = (float)Math.Atan2(r10, r11) * Deg; }
-                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
+                double X = x, Y = y, Z = z, W = w;
+                double r02 = 2 * (X * Z + W * Y), r22 = 1 - 2 * (X * X + Y * Y), r12 = 2 * (Y * Z - W * X);
+                double r10 = 2 * (X * Y + W * Z), r11 = 1 - 2 * (X * X + Z * Z);
+                double r00 = 1 - 2 * (Y * Y + Z * Z), r20 = 2 * (X * Z - W * Y);
+                double cx = Math.Sqrt(r10 * r10 + r11 * r11), ex = Math.Atan2(-r12, cx), ey, ez;
+                if (cx < 1e-6) { ey = Math.Atan2(-r20, r00); ez = 0; }
+                else { ey = Math.Atan2(r02, r22); ez = Math.Atan2(r10, r11); }
+                return new Vector3(Wrap(ex * Deg), Wrap(ey * Deg), Wrap(ez * Deg));
             }
             set { this = Euler(value); }
         }
 
-        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a >= 359.9995f) a = 0; return (float)Math.Round(a, 4) + 0f; }
+        static float Wrap(double a) { a %= 360; if (a < 0) a += 360; if (a >= 359.9995) a = 0; return (float)Math.Round(a, 4) + 0f; }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
