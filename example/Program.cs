@@ -30,8 +30,8 @@ public static class Program
         string line, scene = null;
         while (!Host.QuitRequested)
         {
-            if (scene != (scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name)) Console.WriteLine("[scene " + scene + "]");
             Debug.Flush();
+            if (scene != (scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name)) Console.WriteLine("[scene " + scene + "]");
             if ((line = Console.ReadLine()) == null) break;
             if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());

@@ -85,6 +85,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            if (WWW.Pending) System.Threading.Thread.Sleep((int)(Time.frameStep * 1000));
             frame++;
             Time.time += Time.deltaTime;
             Starts();

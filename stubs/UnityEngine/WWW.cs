@@ -9,6 +9,9 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        static int pending;
+        /// <summary>While a request is on its way, a frame takes its real time, as on a device.</summary>
+        internal static bool Pending => pending > 0;
         readonly Task task;
         public string url { get; }
         public string text { get; private set; } = "";
@@ -31,6 +34,7 @@ namespace UnityEngine
 
         async Task Fetch()
         {
+            System.Threading.Interlocked.Increment(ref pending);
             try
             {
                 HttpResponseMessage r = await client.GetAsync(url).ConfigureAwait(false);
@@ -38,6 +42,7 @@ namespace UnityEngine
                 if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
             }
             catch (Exception e) { error = e.Message; }
+            finally { System.Threading.Interlocked.Decrement(ref pending); }
         }
 
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
