@@ -71,13 +71,7 @@ public static class GameplayScene
         close.Other_Eye = far.gameObject;
         far.Other_Eye = close.gameObject;
         eyes.GetComponent<Enemy_Eyes>().FrontEyes = view;
-        e.Hand1 = Make.Go("mixamorig:LeftHand", enemy).At(-0.3f, 1.2f, 0.4f);
-        e.Hand2 = Make.Go("mixamorig:RightHand", enemy).At(0.3f, 1.2f, 0.4f);
-        Box<BoxCollider>(e.Hand1, 0.2f, 0.2f, 0.2f, enabled: false);
-        Box<BoxCollider>(e.Hand2, 0.2f, 0.2f, 0.2f, enabled: false);
-        e.Knife_Bat = Make.Go("Bar", e.Hand2, false);
-        Box<BoxCollider>(e.Knife_Bat, 0.1f, 0.1f, 0.8f, enabled: false);
-        e.Pistol = Make.Go("Pistol", e.Hand2, false);
+        (e.Hand1, e.Hand2, e.Knife_Bat, e.Pistol) = Hands(enemy, 0.4f);
         e.PistolMuzzle = Effect("PistolMuzzle", e.Pistol).gameObject;
         e.Rifle = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, e.Hand2, false)).ToArray();
         e.Muzzles = e.Rifle.Select(r => Effect("Muzzle", r).gameObject).ToArray();
@@ -90,6 +84,18 @@ public static class GameplayScene
         e.HAIR = new GameObject[0];
         e.EnemySounds = Clips("EnemySound", 16);
         e.Map_Marker = Sprite.Create(Make.Texture("Marker"), new Rect(0, 0, 64, 64), Vector2.zero);
+    }
+
+    /// <summary>The two hands, their colliders off, and the bar and pistol held in the right one.</summary>
+    static (GameObject, GameObject, GameObject, GameObject) Hands(GameObject body, float reach)
+    {
+        GameObject left = Make.Go("mixamorig:LeftHand", body).At(-0.3f, 1.2f, reach);
+        GameObject right = Make.Go("mixamorig:RightHand", body).At(0.3f, 1.2f, reach);
+        GameObject bar = Make.Go("Bar", right, false);
+        Box<BoxCollider>(left, 0.2f, 0.2f, 0.2f, enabled: false);
+        Box<BoxCollider>(right, 0.2f, 0.2f, 0.2f, enabled: false);
+        Box<BoxCollider>(bar, 0.1f, 0.1f, 0.8f, enabled: false);
+        return (left, right, bar, Make.Go("Pistol", right, false));
     }
 
     static Enemy_FrontView View(string name, GameObject parent, float length)
@@ -142,13 +148,7 @@ public static class GameplayScene
         var pb = go.AddComponent<Player_BehaviourController>();
         go.AddComponent<Player_Controller>();
 
-        pb.Hand1 = Make.Go("mixamorig:LeftHand", go).At(-0.3f, 1.2f, 0.5f);
-        pb.Hand2 = Make.Go("mixamorig:RightHand", go).At(0.3f, 1.2f, 0.5f);
-        Box<BoxCollider>(pb.Hand1, 0.2f, 0.2f, 0.2f, enabled: false);
-        Box<BoxCollider>(pb.Hand2, 0.2f, 0.2f, 0.2f, enabled: false);
-        pb.Knife = Make.Go("Bar", pb.Hand2, false);
-        Box<BoxCollider>(pb.Knife, 0.1f, 0.1f, 0.8f, enabled: false);
-        pb.Pistol = Make.Go("Pistol", pb.Hand2, false);
+        (pb.Hand1, pb.Hand2, pb.Knife, pb.Pistol) = Hands(go, 0.5f);
         pb.Pistol_Muzzle = Effect("Pistol_Muzzle", pb.Pistol).gameObject;
         pb.Pistol_Muzzle.SetActive(false);
         pb.Weapons = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, pb.Hand2, false)).ToArray();
@@ -313,7 +313,7 @@ public static class GameplayScene
             p.AddComponent<Animator>();
             p.AddComponent<Prisoner_State>().Enemy_State = (Prisoner_State.State)i;
         }
-        GameObject tutorial = Tutorial(level, hud, player);
+        GameObject tutorial = gc.Tutorial_Panel = Tutorial(level, hud, player);
         GameObject card = Make.Go("Card", level, false).At(4, 0.5f, 3);
         Box<BoxCollider>(card, 0.5f, 0.5f, 0.5f);
         card.AddComponent<Lock_Cards>();

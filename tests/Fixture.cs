@@ -30,5 +30,19 @@ public abstract class SceneTest : EngineTest
     protected static GameObject Obj(string name) => Program.Any(name);
     protected static T Get<T>(string name) => Program.Any(name).GetComponent<T>();
     protected static bool Shown(string name) => Program.Any(name).activeInHierarchy;
+    /// <summary>Plays level n as the level screen chose it, past the intro and the level's animation.</summary>
+    protected static void Level(int n, int weapon = 0)
+    {
+        PlayerPrefs.SetInt("WeaponPicked", weapon > 0 ? 1 : 0);
+        PlayerPrefs.SetInt("FirstAnim", 1);
+        PlayerPrefs.SetInt("FirstTime", 1);
+        PlayerPrefs.SetInt("SecFirstTime", 1);
+        PlayerPrefs.SetInt("Weapon", weapon);
+        PlayerPrefs.SetInt("Level", n);
+        Load("Gameplay");
+        if (n == 1) Do("send Level1_Cutscene StartGameplay");
+        Do("wait 1");
+    }
+
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 }

@@ -10,20 +10,6 @@ public class GameplayTests : SceneTest
     static GameObject[] Guards => GameObject.FindGameObjectsWithTag("Enemy");
     static string Text(string name) => Get<Text>(name).text;
 
-    /// <summary>Plays level n as the level screen chose it, past the intro.</summary>
-    static void Level(int n, int weapon = 0)
-    {
-        PlayerPrefs.SetInt("WeaponPicked", weapon > 0 ? 1 : 0);
-        PlayerPrefs.SetInt("FirstAnim", 1);
-        PlayerPrefs.SetInt("FirstTime", 1);
-        PlayerPrefs.SetInt("SecFirstTime", 1);
-        PlayerPrefs.SetInt("Weapon", weapon);
-        PlayerPrefs.SetInt("Level", n);
-        Load("Gameplay");
-        if (n == 1) Do("send Level1_Cutscene StartGameplay");
-        Do("wait 1");
-    }
-
     [Fact]
     public void J12_Level_start_places_player_guards_timer_and_objects()
     {

@@ -8,17 +8,6 @@ public class LockTests : SceneTest
     static Game_Controller GC => Game_Controller.Instance;
     static string Text(string name) => Get<Text>(name).text;
 
-    static void Level(int n)
-    {
-        PlayerPrefs.SetInt("FirstAnim", 1);
-        PlayerPrefs.SetInt("FirstTime", 1);
-        PlayerPrefs.SetInt("SecFirstTime", 1);
-        PlayerPrefs.SetInt("Level", n);
-        Load("Gameplay");
-        if (n == 1) Do("send Level1_Cutscene StartGameplay");
-        Do("wait 1");
-    }
-
     /// <summary>Walks the player onto the lock point and waits for its panel.</summary>
     static void AtLock(string point)
     {
