@@ -83,7 +83,7 @@ public static class GameplayScene
         e.FACES = new GameObject[0];
         e.HAIR = new GameObject[0];
         e.EnemySounds = Clips("EnemySound", 16);
-        e.Map_Marker = Sprite.Create(Make.Texture("Marker"), new Rect(0, 0, 64, 64), Vector2.zero);
+        e.Map_Marker = Sprite.Create(Make.Texture("Marker"), new Rect(0, 0, 64, 64), new Vector2(0, 0));
     }
 
     /// <summary>The two hands, their colliders off, and the bar and pistol held in the right one.</summary>

@@ -9,7 +9,6 @@ namespace RTS_Cam
     {
         public Transform targetFollow;
         public Vector3 targetOffset;
-        public bool FollowingTarget => targetFollow != null;
 
         public void SetTarget(Transform target) => targetFollow = target;
         public void ResetTarget() => targetFollow = null;

@@ -11,18 +11,15 @@ namespace UnityEngine.AI
 
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, stoppingDistance, angularSpeed = 120f, acceleration = 8f;
+        public float speed = 3.5f, stoppingDistance;
         public bool isStopped, updateRotation = true;
         bool hasDestination;
         Vector3 _destination;
 
         public Vector3 destination { get => _destination; set => SetDestination(value); }
-        public bool hasPath => hasDestination;
         public bool SetDestination(Vector3 target) { _destination = target; hasDestination = true; return true; }
         public float remainingDistance => hasDestination ? Vector3.Distance(transform.position, _destination) : 0f;
         public bool CalculatePath(Vector3 target, NavMeshPath path) { path.status = NavMeshPathStatus.PathComplete; return true; }
-        public void ResetPath() => hasDestination = false;
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
 
         internal void Move(float dt)
         {
@@ -39,6 +36,6 @@ namespace UnityEngine.AI
     public class NavMeshObstacle : Behaviour
     {
         public bool carving, carveOnlyStationary;
-        public float carvingTimeToStationary = 0.5f, carvingMoveThreshold = 0.1f;
+        public float carvingTimeToStationary = 0.5f;
     }
 }

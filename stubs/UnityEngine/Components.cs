@@ -13,14 +13,11 @@ namespace UnityEngine
         /// <summary>Every trigger fired, in order.</summary>
         public readonly List<string> triggers = new List<string>();
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool v) => parameters[name] = v;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
         public void SetFloat(string name, float v) => parameters[name] = v;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
         public void SetInteger(string name, int v) => parameters[name] = v;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-        public void Play(string state) => triggers.Add(state);
     }
 
     public class AnimationState { public float speed = 1f; public string name; }
@@ -31,7 +28,6 @@ namespace UnityEngine
         public string playing;
         public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState { name = name };
         public bool Play(string name) { playing = name; return true; }
-        public bool Play() => true;
         public bool isPlaying => playing != null;
     }
 
@@ -43,16 +39,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
-        public float volume = 1f;
+        public bool loop;
         public bool isPlaying { get; private set; }
         /// <summary>Every clip played, by Play or PlayOneShot, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
         public void Play() { isPlaying = true; played.Add(clip); }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public void PlayOneShot(AudioClip c) => played.Add(c);
-        public void PlayOneShot(AudioClip c, float volumeScale) => played.Add(c);
     }
 
     public class ParticleSystem : Component
@@ -82,7 +75,7 @@ namespace UnityEngine
         /// <summary>A perspective ray from the camera through a pixel of Screen.width x Screen.height.</summary>
         public Ray ScreenPointToRay(Vector3 p)
         {
-            float h = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+            float h = (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
             float aspect = (float)Screen.width / Screen.height;
             var local = new Vector3((p.x / Screen.width * 2 - 1) * h * aspect, (p.y / Screen.height * 2 - 1) * h, 1);
             return new Ray(transform.position, transform.rotation * local);
@@ -92,7 +85,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static float fogDensity = 0.01f;
-        public static bool fog;
     }
 
     public class Texture : Object
@@ -119,7 +111,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
         static string last;
         static int repeats;
 
@@ -144,10 +135,6 @@ namespace UnityEngine
     [System.AttributeUsage(System.AttributeTargets.Field)] public class HideInInspector : System.Attribute { }
     [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : System.Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [System.AttributeUsage(System.AttributeTargets.Field)]
-    public class HeaderAttribute : System.Attribute { public HeaderAttribute(string header) { } }
-    [System.AttributeUsage(System.AttributeTargets.Field)]
-    public class RangeAttribute : System.Attribute { public RangeAttribute(float min, float max) { } }
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public class AddComponentMenu : System.Attribute { public AddComponentMenu(string menuName) { } }
     [System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
@@ -157,5 +144,4 @@ namespace UnityEngine
         public RequireComponent(System.Type type) { m_Type0 = type; }
         public RequireComponent(System.Type type, System.Type type2) { m_Type0 = type; m_Type1 = type2; }
     }
-    [System.AttributeUsage(System.AttributeTargets.Field)] public class SerializeField : System.Attribute { }
 }

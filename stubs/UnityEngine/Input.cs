@@ -8,10 +8,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Screen
@@ -24,7 +22,6 @@ namespace UnityEngine
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly List<Touch> current = new List<Touch>();
         static bool mouseDown;
-        static Vector2 lastTouch;
         public static Vector3 mousePosition { get; private set; }
 
         internal static void Reset() { axes.Clear(); current.Clear(); mouseDown = false; mousePosition = Vector3.zero; }
@@ -33,24 +30,14 @@ namespace UnityEngine
         /// <summary>For the host: an axis value that stays until changed.</summary>
         public static void SetAxis(string name, float value) => axes[name] = value;
         /// <summary>For the host: one touch for the coming frame.</summary>
-        public static void AddTouch(TouchPhase phase, float x, float y)
-        {
-            var p = new Vector2(x, y);
-            current.Add(new Touch { phase = phase, position = p, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : p - lastTouch, tapCount = 1 });
-            lastTouch = p;
-        }
+        public static void AddTouch(TouchPhase phase, float x, float y) => current.Add(new Touch { phase = phase, position = new Vector2(x, y) });
         /// <summary>For the host: the mouse at a point, its left button pressed for the coming frame.</summary>
         public static void Click(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseDown = true; }
 
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButton(int button) => button == 0 && mouseDown;
         public static int touchCount => current.Count;
         public static Touch[] touches => current.ToArray();
         public static Touch GetTouch(int i) => current[i];
-        public static bool GetKeyDown(KeyCode key) => false;
     }
-
-    public enum KeyCode { None, Escape, Space }
 }

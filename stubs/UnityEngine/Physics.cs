@@ -46,16 +46,13 @@ namespace UnityEngine
         internal override Vector3 Size => new Vector3(radius * 2f, height, radius * 2f);
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public float mass = 1f;
-        public bool freezeRotation, isKinematic, useGravity = true;
-        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) =>
+        public bool freezeRotation, isKinematic;
+        public void AddRelativeForce(Vector3 f) =>
             velocity += transform.rotation * f * Time.fixedDeltaTime / mass;
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => velocity += f * Time.fixedDeltaTime / mass;
     }
 
     public class Collision
@@ -63,7 +60,6 @@ namespace UnityEngine
         public Collider collider;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit
@@ -149,7 +145,7 @@ namespace UnityEngine
                     if (Mathf.Abs(d) < 1e-8f) { ok = o >= lo && o <= hi; continue; }
                     float a = (lo - o) / d, b = (hi - o) / d;
                     if (a > b) (a, b) = (b, a);
-                    t0 = Mathf.Max(t0, a); t1 = Mathf.Min(t1, b);
+                    t0 = System.Math.Max(t0, a); t1 = System.Math.Min(t1, b);
                     ok = t0 <= t1;
                 }
                 if (ok && (hit.collider == null || t0 < best))

@@ -21,7 +21,6 @@ namespace UnityEngine.SceneManagement
             Host.loads.Add(op);
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int index) => LoadSceneAsync(Host.NameOf(index));
     }
 }
 
@@ -51,12 +50,8 @@ namespace UnityEngine
     public static class Application
     {
         public static string companyName => Environment.GetEnvironmentVariable("UNITY_COMPANY_NAME") ?? "DefaultCompany";
-        public static string productName => "Game";
-        public static bool isEditor => false;
         public static int loadedLevel => Host.active.buildIndex;
-        public static string loadedLevelName => Host.active.name;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
-        public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static void OpenURL(string url)
         {
             Host.Urls.Add(url);
