@@ -144,7 +144,7 @@ namespace UnityEngine
             return methods[(type, name)] = m;
         }
 
-        internal static bool Call(MonoBehaviour mb, string method, object arg = null, bool message = false)
+        internal static bool Call(MonoBehaviour mb, string method, object arg = null)
         {
             if (Find(mb.GetType(), method) == null) return false;
             if (Invoke(mb, method, arg) is IEnumerator e) mb.StartCoroutine(e);
@@ -172,7 +172,7 @@ namespace UnityEngine
             return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public static void Report(Exception e)
+        internal static void Report(Exception e)
         {
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
         }

@@ -150,7 +150,7 @@ namespace UnityEngine
             bool found = false;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed)
-                    found |= Host.Call(mb, method, value, true);
+                    found |= Host.Call(mb, method, value);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
