@@ -71,7 +71,7 @@ public static class GameplayScene
         close.Other_Eye = far.gameObject;
         far.Other_Eye = close.gameObject;
         eyes.GetComponent<Enemy_Eyes>().FrontEyes = view;
-        (e.Hand1, e.Hand2, e.Knife_Bat, e.Pistol) = Hands(enemy, 0.4f);
+        (e.Hand1, e.Hand2, e.Knife_Bat, e.Pistol) = Hands(enemy, 0.95f);
         e.PistolMuzzle = Effect("PistolMuzzle", e.Pistol).gameObject;
         e.Rifle = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, e.Hand2, false)).ToArray();
         e.Muzzles = e.Rifle.Select(r => Effect("Muzzle", r).gameObject).ToArray();
@@ -143,7 +143,9 @@ public static class GameplayScene
         agent.enabled = false;
         agent.speed = 0;
         Box<CapsuleCollider>(go, 0.3f, 2f, 0).center = new Vector3(0, 1, 0);
-        go.AddComponent<Rigidbody>().freezeRotation = true;
+        var body = go.AddComponent<Rigidbody>();
+        body.freezeRotation = true;
+        body.useGravity = false;
         go.AddComponent<AudioSource>();
         var pb = go.AddComponent<Player_BehaviourController>();
         go.AddComponent<Player_Controller>();

@@ -110,6 +110,7 @@ public static class Program
                     s.Append($"\n  AudioSource enabled={au.enabled} playing={au.isPlaying} clip={au.clip} loop={au.loop} played=[{string.Join(",", au.played)}]");
                     break;
                 case NavMeshAgent n: s.Append($"\n  NavMeshAgent enabled={n.enabled} destination={n.destination}"); break;
+                case Renderer r: s.Append($"\n  {r.GetType().Name} enabled={r.enabled}"); break;
                 case MonoBehaviour m: s.Append($"\n  {m.GetType().Name} enabled={m.enabled}"); break;
             }
         return s.ToString();

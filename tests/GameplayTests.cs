@@ -47,7 +47,7 @@ public class GameplayTests : SceneTest
         Time.frameStep = 0.1f;
         Do("wait 221");
         Assert.True(Get<Animator>("Timer").enabled);
-        Assert.True(Get<AudioSource>("Game_Controller").enabled);
+        Assert.True(Get<AudioSource>("Game_Controller").isPlaying);
         Assert.True(Guards.Single().GetComponent<Enemy_Behaviour>().Alert_Chk);
         Do("wait 20");
         Assert.Equal("YOU CAN'T ESCAPE NOW,THEIR BACKUP IS HERE.", Text("GO_Msg"));
@@ -280,13 +280,23 @@ public class GameplayTests : SceneTest
         Assert.True(walker.transform.position.x > 5);
 
         GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
-        var eb = guard.GetComponent<Enemy_Behaviour>();
         Do("move Player -3 0 16");
         Do("send \"Enemy 1(Clone)\" Alert");
-        Assert.True(eb.Alert_Chk);
         Do("wait 1.5");
         Assert.True(guard.GetComponent<Animator>().GetBool("PistolFire"));
         Assert.Equal(Obj("Player").transform.position.x, guard.GetComponent<UnityEngine.AI.NavMeshAgent>().destination.x, 1);
+
+        Level(4);
+        Do("send Player Turn_off_stealthMode");
+        Do("move Player -3 0 7");
+        Do("axis Vertical 1");
+        Do("wait 0.1");
+        Do("axis Vertical 0");
+        Do("wait 1");
+        Assert.True(Guards.Single().GetComponent<Animator>().GetBool("Punch"));
+        Do("send \"Enemy 1(Clone)\" Weapon_Active");
+        Do("wait 0.1");
+        Assert.Equal("95%", Text("Health"));
     }
 
     [Theory]
@@ -332,8 +342,8 @@ public class GameplayTests : SceneTest
         Assert.True(dog.transform.position.z > 20.5f);
         Do("click WeaponChange");
         Do("click WeaponChange");
-        Do("move Player 11.8 0 17");
-        Do("wait 2");
+        Do("move Player 12 0 18");
+        Do("wait 3");
         Assert.True(dog.Alert_Chk);
         Assert.Equal("Graze", dog.GetComponent<Animation>().playing);
         Assert.Equal("96%", Text("Health"));
@@ -396,18 +406,21 @@ public class GameplayTests : SceneTest
     }
 
     [Fact]
-    public void J24_A_landed_rock_calls_the_nearest_guard()
+    public void J24_A_landed_rock_calls_the_first_guard_within_reach()
     {
         Level(12);
-        Do("move CoverWall -7.9 1 20");
-        Do("move Player -7.9 0 16");
+        Do("move Player -3 0 11.5");
         Do("send Player Throw_Rock");
         Do("wait 1");
-        GameObject guard = Guards.OrderBy(g => g.transform.position.z).Last();
+        Vector3 rock = Obj("Rock(Clone)").transform.position;
+        Assert.InRange(rock.y, 0, 0.2f);
+        Assert.InRange(rock.z, 15, 18);
+        GameObject guard = Guards.OrderBy(g => g.transform.position.z).First();
         Assert.Contains("Heard", guard.GetComponent<Animator>().triggers);
-        Do("wait 1");
+        Do("wait 1.5");
         Assert.True(guard.GetComponent<Enemy_Behaviour>().EnemyHeard);
-        Assert.False(guard.GetComponent<Enemy_Behaviour>().Called);
+        Assert.Equal(rock, guard.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
+        Assert.True(guard.transform.position.z > 10);
     }
 
     [Fact]

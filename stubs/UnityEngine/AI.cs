@@ -1,5 +1,6 @@
 // Stand-in for Unity's navigation (UnityEngine.AI): the whole ground is walkable, so an agent walks
-// straight toward its destination at its speed and stops within its stopping distance.
+// straight toward its destination at its speed, a whole step a frame, and halts once within its
+// stopping distance.
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
@@ -23,13 +24,12 @@ namespace UnityEngine.AI
 
         internal void Move(float dt)
         {
-            if (!hasDestination || isStopped) return;
+            if (!hasDestination || isStopped || speed <= 0) return;
             Vector3 d = _destination - transform.position;
             d.y = 0;
-            float left = d.magnitude - stoppingDistance;
-            if (left <= 0) return;
+            if (d.magnitude <= stoppingDistance || d.magnitude == 0) return;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
-            transform.position += d.normalized * Mathf.Min(speed * dt, left);
+            transform.position += d.normalized * Mathf.Min(speed * dt, d.magnitude);
         }
     }
 

@@ -9,9 +9,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public Dictionary<string, object> parameters = new Dictionary<string, object>();
         /// <summary>Every trigger fired, in order.</summary>
-        public readonly List<string> triggers = new List<string>();
+        public List<string> triggers = new List<string>();
+        internal override void ResetRuntime() { parameters = new Dictionary<string, object>(parameters); triggers = new List<string>(triggers); }
         public void SetTrigger(string name) => triggers.Add(name);
         public void SetBool(string name, bool v) => parameters[name] = v;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
@@ -39,12 +40,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public bool isPlaying { get; private set; }
+        public bool loop, playOnAwake = true;
+        bool playing;
+        public bool isPlaying => playing && isActiveAndEnabled;
         /// <summary>Every clip played, by Play or PlayOneShot, in order.</summary>
-        public readonly List<AudioClip> played = new List<AudioClip>();
-        public void Play() { isPlaying = true; played.Add(clip); }
-        public void Stop() => isPlaying = false;
+        public List<AudioClip> played = new List<AudioClip>();
+        internal override void ResetRuntime() => played = new List<AudioClip>(played);
+        internal override void Enabled() { if (playOnAwake && clip != null) Play(); }
+        public void Play() { playing = true; played.Add(clip); }
+        public void Stop() => playing = false;
         public void PlayOneShot(AudioClip c) => played.Add(c);
     }
 

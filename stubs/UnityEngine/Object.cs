@@ -183,8 +183,17 @@ namespace UnityEngine
         public bool enabled
         {
             get => _enabled;
-            set { if (_enabled == value) return; _enabled = value; if (gameObject != null) Host.Refresh(gameObject); }
+            set
+            {
+                if (_enabled == value) return;
+                _enabled = value;
+                if (gameObject == null) return;
+                Host.Refresh(gameObject);
+                if (isActiveAndEnabled) Enabled();
+            }
         }
+        /// <summary>Called when the component is switched on (an AudioSource plays on awake).</summary>
+        internal virtual void Enabled() { }
         public bool isActiveAndEnabled => _enabled && !destroyed && gameObject.activeInHierarchy;
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics: colliders are world-space boxes around their size, the object's
-// scale and rotation (no gravity, nothing blocks); overlapping pairs get collision or trigger messages.
+// scale and rotation; a body that is not kinematic falls and stops where its move meets a solid
+// collider; overlapping pairs get collision or trigger messages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -50,7 +51,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
-        public bool freezeRotation, isKinematic;
+        public bool freezeRotation, isKinematic, useGravity = true;
         public void AddRelativeForce(Vector3 f) =>
             velocity += transform.rotation * f * Time.fixedDeltaTime / mass;
     }
@@ -87,7 +88,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Host.SceneObjects())
                 if (go.activeInHierarchy && go.GetComponent<Rigidbody>() is Rigidbody rb && !rb.isKinematic)
-                    go.transform.position += rb.velocity * Time.fixedDeltaTime;
+                    Move(rb);
             List<Collider> cs = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cs.Count; i++)
@@ -102,6 +103,39 @@ namespace UnityEngine
             foreach (var p in pairs.Where(p => !now.Contains(p)).ToList()) Send(p, "Exit");
             pairs.Clear();
             pairs.UnionWith(now);
+        }
+
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+        /// <summary>Moves a body by its velocity, under gravity; it stops where it meets a solid collider.</summary>
+        static void Move(Rigidbody rb)
+        {
+            if (rb.useGravity) rb.velocity += gravity * Time.fixedDeltaTime;
+            Vector3 d = rb.velocity * Time.fixedDeltaTime;
+            List<Collider> solid = Colliders().Where(c => !c.isTrigger).ToList();
+            float t = 1;
+            foreach (Collider own in solid.Where(c => c.attachedRigidbody == rb))
+                foreach (Collider other in solid.Where(c => c.attachedRigidbody != rb))
+                    t = Mathf.Min(t, Sweep(own.Box, other.Box, d));
+            rb.transform.position += d * t;
+            if (t < 1) rb.velocity = Vector3.zero;
+        }
+
+        static float Axis(Vector3 v, int k) => k == 0 ? v.x : k == 1 ? v.y : v.z;
+
+        /// <summary>The share of the move d that box a makes before it touches box b: 1 when it never
+        /// does, or when it starts inside b (a body set down inside another gets out freely).</summary>
+        static float Sweep((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b, Vector3 d)
+        {
+            float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+            for (int k = 0; k < 3; k++)
+            {
+                float lo = Axis(b.min, k) - Axis(a.max, k), hi = Axis(b.max, k) - Axis(a.min, k), s = Axis(d, k);
+                if (s == 0) { if (lo >= -1e-4f || hi <= 1e-4f) return 1; continue; }
+                enter = System.Math.Max(enter, System.Math.Min(lo / s, hi / s));
+                exit = System.Math.Min(exit, System.Math.Max(lo / s, hi / s));
+            }
+            return enter < exit && enter < 1 && exit > 0 && enter * d.magnitude > -1e-3f ? System.Math.Max(enter, 0) : 1;
         }
 
         static void Send((Collider a, Collider b) p, string phase)
