@@ -142,12 +142,13 @@ public static class Cutscenes
         tip.Tip = CoverTutorial("Level3_Tutorial", root.transform.parent.gameObject, hud);
     }
 
-    /// <summary>The third level's cover tutorial: walk, take cover, call the guard, grab him.</summary>
-    public static GameObject CoverTutorial(string name, GameObject parent, GameObject hud)
+    /// <summary>The third level's cover tutorial: walk, take cover, call the guard, grab him. The
+    /// replay's shot is its root, so that its end closes the object that started it.</summary>
+    public static GameObject CoverTutorial(string name, GameObject parent, GameObject hud, bool replay = false)
     {
         GameObject root = Make.Go(name, parent, false);
         GameObject canvas = Make.Go(name + "_Canvas", root, false);
-        var l3 = Make.Go(name + "_Shot", root).AddComponent<Level3Animator>();
+        var l3 = (replay ? root : Make.Go(name + "_Shot", root)).AddComponent<Level3Animator>();
         l3.gameObject.AddComponent<Animator>();
         l3.Player = Actor(name + "_Player", root, 0, 0);
         l3.Enemy = Actor(name + "_Enemy", root, 4, 6);

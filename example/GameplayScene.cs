@@ -1,5 +1,5 @@
-// The Gameplay scene (build index 2), built as the editor holds it: the start chain, Game_Controller
-// with its HUD and level designs, the player, the prefabs it and the guards instantiate, the dog,
+// The Gameplay scene (build index 2), built as the editor holds it: the start chain, and the Gameplay
+// root it hands over to (Game_Controller with its HUD and level designs, the level, the player), the prefabs it and the guards instantiate, the dog,
 // the security camera, the police cruiser, lasers, prisoners, doors and the lock point.
 using System.Collections.Generic;
 using System.Linq;
@@ -113,11 +113,12 @@ public static class GameplayScene
         if (!Object.FindObjectOfType<MissionSelectionUI>()) Make.Go("MissionSelection").AddComponent<MissionSelectionUI>();
 
         GameObject hud = Make.Go("Gameplay", active: false);
-        GameObject level = Make.Go("Level");
+        GameObject level = Make.Go("Level", hud);
         GameObject ground = Make.Go("Ground", level).At(0, -0.5f, 0);
         Box<BoxCollider>(ground, 400f, 1f, 400f);
+        Box<BoxCollider>(Make.Go("LowerFloor", level).At(0, -4f, 0), 400f, 1f, 400f);
 
-        var gc = Make.Go("Game_Controller").AddComponent<Game_Controller>();
+        var gc = Make.Go("Game_Controller", hud).AddComponent<Game_Controller>();
         var alarm = gc.gameObject.AddComponent<AudioSource>();
         gc.Alarm = alarm.clip = Make.Clip("Alarm");
         alarm.loop = true;
@@ -137,7 +138,7 @@ public static class GameplayScene
 
     static Player MakePlayer(GameObject hud)
     {
-        GameObject go = Make.Go("Player", tag: "Player");
+        GameObject go = Make.Go("Player", hud, tag: "Player");
         go.AddComponent<Animator>();
         var agent = go.AddComponent<NavMeshAgent>();
         agent.enabled = false;
@@ -153,7 +154,8 @@ public static class GameplayScene
         (pb.Hand1, pb.Hand2, pb.Knife, pb.Pistol) = Hands(go, 0.5f);
         pb.Pistol_Muzzle = Effect("Pistol_Muzzle", pb.Pistol).gameObject;
         pb.Pistol_Muzzle.SetActive(false);
-        pb.Weapons = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, pb.Hand2, false)).ToArray();
+        pb.Rifle = Make.Go("Rifle", pb.Hand2);
+        pb.Weapons = Enumerable.Range(0, 3).Select(i => Make.Go("Rifle" + i, pb.Rifle, false)).ToArray();
         pb.Muzzles = pb.Weapons.Select(w => Effect("Muzzle", w).gameObject).ToArray();
         pb.Bullet = bullet;
         pb.Rock = rock;
@@ -165,8 +167,8 @@ public static class GameplayScene
         pb.Aim = Make.Go("Aim", go).At(0, 1.5f, 10f);
         pb.PG_Aim = Make.Go("PG_Aim", go, false).At(0, 1.5f, 10f);
         pb.Bullet_FirePos = Make.Go("Bullet_FirePos", go).At(0, 1.5f, 0.6f);
-        GameObject wall = Make.Go("WallCheck", go).At(0, 1f, 0.5f);
-        Box<BoxCollider>(wall, 0.4f, 1f, 0.4f, true);
+        GameObject wall = Make.Go("WallCheck", go).At(0, 0.4f, 0.5f);
+        Box<BoxCollider>(wall, 0.4f, 0.6f, 0.4f, true); // knee high, under the guards' views
         wall.AddComponent<wall_Collider>();
         pb.PlayerSounds = Clips("PlayerSound", 12);
         pb.CCTVS = new GameObject[0];
@@ -200,9 +202,9 @@ public static class GameplayScene
         gc.Gameplay = hud;
         GameObject panel = gc.Gameplay_Panel = Make.Go("Gameplay_Panel", hud);
         gc.GameUI_Texts = new[] { "EnemiesLeft", "LevelNo", "Health", "Timer" }.Select(n => Make.Text(n, panel)).ToArray();
+        gc.GameUI_Texts[2].text = "100%";
         gc.GameUI_Texts[3].gameObject.AddComponent<Animator>().enabled = false;
         gc.T_E = Make.Text("TotalEnemies", panel);
-        gc.Lock_Txt = Make.Text("Lock_Txt", panel);
         gc.JoyPad = pb.Joy_Stick = Make.Go("JoyStick", panel);
         pb.Controller_UI = Make.Go("Controller_UI", panel);
         GameObject b(string n, bool active = true) { Button x = Btn(n, pb.Controller_UI, pb); x.tag = "Buttons"; x.gameObject.SetActive(active); return x.gameObject; }
@@ -292,7 +294,7 @@ public static class GameplayScene
     {
         string[] weapons = { "Unarmed", "Knife", "Pistol", "Rifle" };
         L[] locks = { L.LockPickUp, L.Passcode, L.Laptop, L.None };
-        GameObject start = Make.Go("PlayerStart", level);
+        GameObject start = Make.Go("PlayerStart", level), lowerStart = Make.Go("LowerStart", level).At(0, -3.5f, 0);
         var points = new Dictionary<L, GameObject>
         {
             [L.LockPickUp] = Make.Go("LockPickPoint", level).At(-6, 0, 24),
@@ -315,10 +317,15 @@ public static class GameplayScene
             p.AddComponent<Animator>();
             p.AddComponent<Prisoner_State>().Enemy_State = (Prisoner_State.State)i;
         }
-        GameObject tutorial = gc.Tutorial_Panel = Tutorial(level, hud, player);
-        GameObject card = Make.Go("Card", level, false).At(4, 0.5f, 3);
-        Box<BoxCollider>(card, 0.5f, 0.5f, 0.5f);
-        card.AddComponent<Lock_Cards>();
+        GameObject tutorial = gc.Tutorial_Panel = Tutorial(hud, player);
+        GameObject Card(string name, float x, float y)
+        {
+            GameObject c = Make.Go(name, level, false).At(x, y + 0.5f, 3);
+            Box<BoxCollider>(c, 0.5f, 0.5f, 0.5f);
+            c.AddComponent<Lock_Cards>();
+            return c;
+        }
+        GameObject card = Card("Card", 4, 0), lowerCard = Card("LowerCard", 10, -3.5f);
         GameObject key = Object.Instantiate(drops[3], new Vector3(3, 0.5f, 6), Quaternion.identity);
         GameObject money = Object.Instantiate(drops[5], new Vector3(-3, 0.5f, 6), Quaternion.identity);
         key.SetActive(false);
@@ -328,6 +335,7 @@ public static class GameplayScene
         for (int n = 0; n < gc.Levels.Length; n++)
         {
             int guards = 1 + Mathf.Min(n, 15) / 4;
+            float y = n == 1 ? -3.5f : 0; // the second level lies on the lower floor, as its lock points do
             L first = locks[n % 4], second = n >= 8 && first != L.None ? locks[(n % 4 + 1) % 3] : L.None;
             var d = gc.Levels[n] = new Game_Controller.Level_Design
             {
@@ -337,7 +345,7 @@ public static class GameplayScene
                 Prisoners = n <= 2 ? prisoners : null,
                 PlayerInJail_Pos = new GameObject[0],
                 DoorstoBeOpened = new[] { cell },
-                PlayerStartPosition = start,
+                PlayerStartPosition = n == 1 ? lowerStart : start,
                 LockPickUp_Door = points[L.LockPickUp],
                 Passcode_Door = points[L.Passcode],
                 Laptop_Access = points[L.Laptop],
@@ -348,7 +356,7 @@ public static class GameplayScene
                 Third_Lock = L.None,
                 EnemyPostions = new GameObject[guards],
                 E_Pos = new Game_Controller.Enemy_Move_Points[guards],
-                ExtraObjs = n == 0 ? new[] { tutorial } : first == L.None ? new[] { key, money } : first == L.Passcode || second == L.Passcode ? new[] { card } : new GameObject[0],
+                ExtraObjs = n == 0 ? new[] { tutorial } : first == L.None ? new[] { key, money } : first == L.Passcode || second == L.Passcode ? new[] { n == 1 ? lowerCard : card } : new GameObject[0],
                 Btns_ToTurnOff = new GameObject[0],
                 Timer = 180 + 20 * (n % 20),
                 Door_LockPick_Time = 60,
@@ -356,22 +364,22 @@ public static class GameplayScene
             };
             for (int i = 0; i < guards; i++)
             {
-                d.EnemyPostions[i] = Make.Go($"L{n + 1}_Guard{i + 1}", level).At(i % 2 == 0 ? -3 : 3, 0, 10 + 5 * i);
+                d.EnemyPostions[i] = Make.Go($"L{n + 1}_Guard{i + 1}", level).At(i % 2 == 0 ? -3 : 3, y, 10 + 5 * i);
                 d.EnemyPostions[i].transform.rotation = Quaternion.Euler(0, 180, 0);
                 bool walk = i % 2 == 1;
                 d.E_Pos[i] = new Game_Controller.Enemy_Move_Points
                 {
                     Walk = walk,
                     AttackType = weapons[Mathf.Min(3, (n % 20 + i) / 5)],
-                    Move_Pos = walk ? new[] { Make.Go("WalkPoint", d.EnemyPostions[i]).At(3, 0, 10 + 5 * i), Make.Go("WalkPoint", d.EnemyPostions[i]).At(8, 0, 10 + 5 * i) } : new GameObject[0],
+                    Move_Pos = walk ? new[] { Make.Go("WalkPoint", d.EnemyPostions[i]).At(3, y, 10 + 5 * i), Make.Go("WalkPoint", d.EnemyPostions[i]).At(8, y, 10 + 5 * i) } : new GameObject[0],
                 };
             }
         }
     }
 
-    static GameObject Tutorial(GameObject level, GameObject hud, GameObject player)
+    static GameObject Tutorial(GameObject hud, GameObject player)
     {
-        GameObject go = Make.Go("Tutorial", level, false);
+        GameObject go = Make.Go("Tutorial", active: false);
         var t = go.AddComponent<MainTutorial>();
         t.Gameplay = hud;
         t.Player = player;
@@ -459,6 +467,7 @@ public static class GameplayScene
     static GameObject LockPick(Game_Controller gc, GameObject lockPoint)
     {
         GameObject panel = Make.Go("Lock", gc.Gameplay, false);
+        gc.Lock_Txt = Make.Text("Lock_Txt", panel);
         GameObject holder = Make.Go("LockHolder", panel);
         GameObject pin = Make.Go("Pin", holder).At(1.8f, -0.8f, 0);
         Audio(pin);
@@ -536,7 +545,7 @@ public static class GameplayScene
         lh.ContinueBtns = new[] { Make.Button("LaserVideo", panel, lh.WatchVideo).gameObject, Make.Button("LaserCash", panel, lh.EnoughCash).gameObject };
         foreach (GameObject b in lh.ContinueBtns) b.SetActive(false);
         GameObject laserSwitch = level.transform.Find("LaserSwitch").gameObject;
-        Make.Button("HackLasers", hud.transform.Find("Gameplay_Panel").gameObject, () => panel.SetActive(true), () => lh.Caller_Id(laserSwitch));
+        Make.Button("HackLasers", laserSwitch, () => panel.SetActive(true), () => lh.Caller_Id(laserSwitch));
     }
 
     /// <summary>First_Anim -> Level_AnimController -> Animation_Controller -> the Gameplay HUD.</summary>
@@ -557,8 +566,8 @@ public static class GameplayScene
         la.Gameplay = anim;
         var ac = anim.AddComponent<Animation_Controller>();
         ac.Gameplay = hud;
-        ac.Animation = Cutscenes.CoverTutorial("Level3Replay", anim, hud);
-        ac.area = Make.Go("Area", anim);
+        ac.Animation = Cutscenes.CoverTutorial("Level3Replay", anim, hud, replay: true);
+        ac.area = Make.Go("Area");
         Cutscenes.Intro(fa);
         Cutscenes.Level2(la.Second_Level_Anim, hud);
         Cutscenes.Level3(la.Third_Lvl_StartAnim, hud);

@@ -109,6 +109,8 @@ public class GameplayTests : SceneTest
         Assert.True(bullet.transform.position.z > from + 5);
         Do("click WeaponChange");
         Assert.Equal(Player_BehaviourController.State.Rifle, PB.PlayerState);
+        Do("wait 0.1");
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
         Do("click WeaponChange");
         Assert.Equal(Player_BehaviourController.State.Unarmed, PB.PlayerState);
 
@@ -373,8 +375,9 @@ public class GameplayTests : SceneTest
         Do("move CoverWall -30 1 6");
         Do("wait 3");
         Assert.True(view.localScale.z > 0.5f);
-        Do("move Player -3 0 7");
-        Do("wait 0.2");
+        Do("move Player -3 0 0");
+        Do("axis Vertical 0.5");
+        Do("wait 8.8");
         Assert.True(guard.GetComponent<Enemy_Behaviour>().Alert_Chk);
     }
 
@@ -480,8 +483,10 @@ public class GameplayTests : SceneTest
     {
         PlayerPrefs.SetInt("Level", 3);
         Load("Gameplay");
+        Do("wait 1");
         Assert.True(Shown("FirstAnim"));
         Assert.False(Shown("Gameplay"));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
         Do("send First_Anim Start_GamePlay");
         Assert.True(Shown("Third_Lvl_StartAnim"));
         Load("Gameplay");
@@ -492,6 +497,9 @@ public class GameplayTests : SceneTest
         Assert.True(Shown("Level3Replay"));
         Assert.False(Shown("Area"));
         Assert.Equal(2, PlayerPrefs.GetInt("Lvl3"));
+        Do("send Level3Replay Call_Gameplay");
+        Assert.True(Shown("Area"));
+        Assert.True(Shown("Gameplay"));
     }
 
     [Fact]

@@ -31,13 +31,27 @@ public class LockTests : SceneTest
     }
 
     [Fact]
-    public void J27_The_passcode_point_only_shows_its_message_before_the_card()
+    public void J27_The_passcode_point_opens_only_after_the_card_and_the_second_level_is_walked_to()
     {
         Level(6);
         AtLock("Passcode");
         Assert.True(Shown("FindCodeMsg"));
         Assert.False(Shown("CodePanel"));
         Assert.True(Obj("Passcode").activeSelf);
+
+        Level(2);
+        foreach (var (h, v, t) in new[] { (1, 0, 2.5f), (0, 1, 7.3f), (-1, 0, 2.5f) })
+        {
+            Do($"axis Horizontal {h}");
+            Do($"axis Vertical {v}");
+            Do($"wait {t}");
+        }
+        Do("axis Horizontal 0");
+        Do("wait 1.6");
+        Assert.True(Shown("CodePanel"));
+        foreach (char digit in GC.PassCode.ToString()) Do("click Digit" + digit);
+        Assert.True(GC.Levels[1].GameComplete_Chk);
+        Assert.True(Get<Animator>("PassDoor").enabled);
     }
 
     [Fact]
@@ -170,6 +184,7 @@ public class LockTests : SceneTest
         for (int i = 0; i < 5; i++) Do("click Cut" + LitWire());
         Do("wait 6.5");
         Assert.False(Shown("LaserSwitch"));
+        Assert.False(Shown("HackLasers"));
         Assert.False(Shown("LaserHack"));
         Assert.True(Shown("Continue_Panel"));
     }
