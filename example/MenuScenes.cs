@@ -46,7 +46,9 @@ public static class MenuScenes
         screens.CashPanel = Make.Go("CashPanel", screens.Screens[6], false);
         GameObject main = screens.Screens[0];
         Make.Button("Play", main, () => screens.setScreen(1));
-        Make.Button("Exit", main, () => screens.setScreen(4));
+        GameObject exitScreen = screens.Screens[4];
+        var toShow = Make.Go("Objs_toShow", main);
+        Make.Button("Exit", main, () => ExitDialog(exitScreen, toShow));
         Make.Button("Achievements", main, leaderBoard.ShowAchievementsUI);
         Make.Button("Leaderboard", main, leaderBoard.ShowLeaderboardUI);
         Make.Button("SignIn", main, leaderBoard.Authenticate);
@@ -59,7 +61,6 @@ public static class MenuScenes
 
         LevelScreen(screens.Screens[2]);
         DailyBonus(canvas);
-        ExitDialog(screens.Screens[4], main);
         MoreGames(main);
 
         var carousel = Make.Go("Carousel", main).AddComponent<AutoScrolling>();
@@ -114,15 +115,20 @@ public static class MenuScenes
         {
             int reward = day * 100;
             ui.RewardImages[day - 1] = Make.Image("Reward" + day, check.DailyBonus, false).gameObject;
-            Make.Button("Day" + day, check.DailyBonus, () => check.RewardCollected(reward), () => check.DailyBonus.SetActive(false));
+            Make.Button("Day" + day, ui.RewardImages[day - 1], () => check.RewardCollected(reward), () => check.DailyBonus.SetActive(false));
         }
         Make.Button("DailyBonusBtn", canvas, check.OpenDailybonus);
     }
 
-    static void ExitDialog(GameObject screen, GameObject main)
+    /// <summary>The exit dialog, made afresh over the menu each time Exit is pressed (as its prefab
+    /// would be); No destroys it, Cancel's screen change hides it.</summary>
+    static void ExitDialog(GameObject exitScreen, GameObject toShow)
     {
+        exitScreen.SetActive(true);
+        if (exitScreen.transform.childCount > 0) return;
+        GameObject screen = Make.Go("ExitDialog", exitScreen);
         var exit = screen.AddComponent<ExitUIController>();
-        exit.Objs_toShow = Make.Go("Objs_toShow", main);
+        exit.Objs_toShow = toShow;
         Make.Button("Yes", screen, exit.YesPressed);
         Make.Button("No", screen, exit.NoPressed);
         foreach (string action in new[] { "Cancel", "MoreGames", "RateUs", "Game1", "Game2", "Game3" })

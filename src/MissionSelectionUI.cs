@@ -5,17 +5,19 @@ public class MissionSelectionUI : MonoBehaviour
     public static MissionSelectionUI instance;
     public int Mission_No = 1;
 
+    /// <summary>
+    /// The newest one (the menu's, whose buttons call it) takes over the mission being played and
+    /// is kept across scenes; the older one goes.
+    /// </summary>
     void Awake()
     {
-        if (instance == null)
+        if (instance != null && instance != this)
         {
-            instance = this;
-            DontDestroyOnLoad(gameObject);
+            Mission_No = instance.Mission_No;
+            Destroy(instance.gameObject);
         }
-        else if (instance != this)
-        {
-            Destroy(gameObject);
-        }
+        instance = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void MissionClicked(int n)

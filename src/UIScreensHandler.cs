@@ -17,11 +17,16 @@ public class UIScreensHandler : MonoBehaviour
             setScreen(0);
     }
 
+    /// <summary>
+    /// Screen n shows before the others hide, so a screen closing finds one showing.
+    /// </summary>
     public void setScreen(int n)
     {
+        Screens[n].SetActive(true);
         for (int i = 0; i < Screens.Length; i++)
         {
-            Screens[i].SetActive(i == n);
+            if (i != n)
+                Screens[i].SetActive(false);
         }
     }
 

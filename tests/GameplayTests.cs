@@ -522,30 +522,43 @@ public class GameplayTests : SceneTest
     }
 
     [Fact]
-    public void J3_Mission_two_offsets_the_level()
+    public void J3_Mission_two_offsets_the_level_and_the_menu_chooses_again_after_a_return()
     {
         PlayerPrefs.SetInt("FirstAnim", 1);
-        PlayerPrefs.SetInt("Level", 1);
+        PlayerPrefs.SetInt("UnlockedLevels", 4);
+        PlayerPrefs.SetInt("Level", 4);
         Load("Menu");
         Do("click Play");
         Do("click Mission2");
         Load("Gameplay");
-        Assert.Equal(20, GC.LevelNo);
-        Assert.Equal("21", Text("LevelNo"));
+        Assert.Equal(23, GC.LevelNo);
+        Assert.Equal("24", Text("LevelNo"));
         Assert.True(Shown("Gameplay"));
+        Do("click Pause");
+        Do("click PausedMenu");
+        Do("wait 0.1");
+        Do("click Play");
+        Do("click Mission1");
+        Do("click Stage4");
+        Do("click Start");
+        Do("wait 0.1");
+        Assert.Equal(3, GC.LevelNo);
     }
 
     [Fact]
     public void J4_Finishing_the_newest_level_unlocks_the_next_on_the_level_screen()
     {
-        PlayerPrefs.SetInt("UnlockedLevels", 4);
-        Level(3);
-        GC.Level_Complete();
-        Do("wait 1.1");
-        Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevels"));
+        PlayerPrefs.SetInt("UnlockedLevels", 5);
         Level(4);
-        GC.Level_Complete();
-        Do("wait 1.1");
+        Do("move Player 3 0 6");
+        Do("wait 1.5");
+        Assert.True(Shown("Lvl_Completed"));
+        Assert.Equal(5, PlayerPrefs.GetInt("UnlockedLevels"));
+        Do("click Next");
+        PlayerPrefs.SetInt("UnlockedLevels", 4);
+        Level(4);
+        Do("move Player 3 0 6");
+        Do("wait 1.5");
         Do("click Next");
         Do("wait 0.1");
         Assert.True(Shown("LevelScreen"));

@@ -69,6 +69,7 @@ public class MenuTests : SceneTest
         Assert.True(Shown("LevelUp"));
         Do("click Store");
         Assert.True(Shown("StoreScreen"));
+        Assert.False(Shown("MainScreen"));
         Assert.True(Shown("CashPanel"));
     }
 
@@ -108,6 +109,7 @@ public class MenuTests : SceneTest
         Do("wait 1.1");
         Assert.True(Shown("DailyBonus"));
         Assert.True(Shown("Reward1"));
+        Assert.False(Shown("Day7"));
         Do("click Day1");
         Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentGiftCollected"));
@@ -138,7 +140,7 @@ public class MenuTests : SceneTest
         foreach (string link in new[] { "MoreGames", "RateUs", "Game1", "Game2", "Game3" }) Do("click " + link);
         Assert.Equal(5, Host.Urls.Count);
         Assert.Contains("https://play.google.com/store/apps/details?id=com.example.game3", Host.Urls);
-        Do("send ExitScreen ExitClicked Unknown");
+        Do("send ExitDialog ExitClicked Unknown");
         Assert.Equal(5, Host.Urls.Count);
         Assert.Equal(6, Get<AudioSource>("GameController").played.Count);
         for (int i = 0; i < 20; i++) Do("click Coder");
@@ -154,10 +156,16 @@ public class MenuTests : SceneTest
     public void J6_No_closes_the_exit_dialog()
     {
         Load("Menu");
-        Do("click Exit");
-        Do("click No");
-        Do("wait 0.2");
-        Assert.DoesNotContain(Host.Objects, g => g.name == "ExitScreen");
+        for (int i = 0; i < 2; i++)
+        {
+            Do("click Exit");
+            Assert.True(Shown("ExitDialog"));
+            Do("click No");
+            Do("wait 0.2");
+        }
+        Assert.DoesNotContain(Host.Objects, g => g.name == "ExitDialog");
+        Do("click Play");
+        Assert.True(Shown("MissionScreen"));
     }
 
     [Fact]
