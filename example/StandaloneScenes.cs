@@ -31,7 +31,7 @@ public static class StandaloneScenes
         arrow.AddComponent<Image>();
         arrow.AddComponent<MapArrow>();
         Make.Go("Markers", map).AddComponent<MarkerGroup>();
-        Make.Go("Player").At(0, 0, -50);
+        Make.Go("Player").At(0, 0, -50).transform.rotation = Quaternion.Euler(0, 30, 0);
         GameplayScene.Prefabs();
         GameObject officer = Object.Instantiate(GameplayScene.enemy, new Vector3(0, 0, 20), Quaternion.identity);
         officer.name = "PatrolOfficer";

@@ -15,6 +15,7 @@ public abstract class EngineTest : IDisposable
         Host.Quiet = true;
         Host.Reset();
         PlayerPrefs.File = prefs;
+        Environment.SetEnvironmentVariable("ADS_NO_REWARDED_VIDEO", null);
     }
 
     public void Dispose() => File.Delete(prefs);

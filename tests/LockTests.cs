@@ -79,16 +79,19 @@ public class LockTests : SceneTest
     [Fact]
     public void J28_Paying_500_coins_or_a_video_unlocks_and_the_lock_time_can_run_out()
     {
+        System.Environment.SetEnvironmentVariable("ADS_NO_REWARDED_VIDEO", "1");
         Level(5);
         AtLock("LockPickUp");
-        Do("send Pin EnoughCash");
+        Assert.False(Shown("PickVideo"));
+        Do("click PickCash");
         Assert.Equal("NOT ENOUGH COINS!", Text("PickMsg"));
         PlayerPrefs.SetInt("Cash", 650);
-        Do("send Pin EnoughCash");
+        Do("click PickCash");
         Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
         Do("wait 1.5");
         Assert.False(Shown("Lock"));
 
+        System.Environment.SetEnvironmentVariable("ADS_NO_REWARDED_VIDEO", null);
         Level(13);
         AtLock("LockPickUp");
         Do("click PickVideo");

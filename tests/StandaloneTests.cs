@@ -57,14 +57,16 @@ public class StandaloneTests : SceneTest
     }
 
     [Fact]
-    public void J37_Mini_map_radius_arrow_markers_and_the_patrol_officers_marker()
+    public void J37_The_patrol_officers_marker_sits_in_the_map_radius_and_the_arrow_turns_with_the_player()
     {
         Load("MiniMap");
-        Assert.Equal(60f, Get<InnerMap>("MiniMap").getMapRadius());
-        Get<MapArrow>("Arrow").rotate(Quaternion.Euler(0, 0, 30));
-        Assert.Equal(30f, Obj("Arrow").transform.eulerAngles.z, 2);
-        Assert.NotNull(Get<MarkerGroup>("Markers").MarkerGroupRect);
-        Assert.Equal("Marker", Get<MapMarker>("PatrolOfficer").markerSprite.name);
+        Do("wait 0.1");
+        Assert.Equal("Marker", Get<UnityEngine.UI.Image>("Markers/PatrolOfficerIcon").sprite.name);
+        Assert.Equal(new Vector3(0, 60, 0), Obj("PatrolOfficerIcon").transform.localPosition);
+        Assert.Equal(330f, Obj("Arrow").transform.eulerAngles.z, 1);
+        Do("move Player 5 0 10");
+        Do("wait 0.1");
+        Assert.Equal(new Vector3(-5, 10, 0), Obj("PatrolOfficerIcon").transform.localPosition);
     }
 
     [Fact]
@@ -81,6 +83,9 @@ public class StandaloneTests : SceneTest
         Do("wait 0.1");
         Assert.Null(equipment.GetItem(InvBaseItem.Slot.Weapon));
         Assert.Equal("", Get<UnityEngine.UI.Text>("WeaponSlot/Label").text);
+        Do("send ShieldSlot OnClick");
+        Do("wait 0.1");
+        Assert.Equal("", Get<UnityEngine.UI.Text>("ShieldSlot/Label").text);
         Do("send WeaponSlot OnClick");
         Assert.Equal("Sword", equipment.GetItem(InvBaseItem.Slot.Weapon).baseItem.name);
         for (int i = 0; i < 20 && equipment.GetItem(InvBaseItem.Slot.Shield) == null; i++) Do("send RandomItem OnClick");

@@ -1,6 +1,6 @@
 // Stand-in for the ad network plug-in (banners, interstitials, rewarded videos, analytics events).
-// Each call prints what the ad network would be asked; a rewarded video is always ready and
-// finishes at once with Completed.
+// Each call prints what the ad network would be asked; a rewarded video is ready (unless the setting
+// ADS_NO_REWARDED_VIDEO is 1) and finishes at once with Completed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,7 +46,7 @@ public class AdsManager : MonoBehaviour
     public void ShowUnitySkippable() => Ask("ShowUnitySkippable");
     public void ShowChartBoost_Interstitial() => Ask("ShowChartBoost_Interstitial");
     public void ShowAdmobInterstetials() => Ask("ShowAdmobInterstetials");
-    public bool hasUnityAds_RewardedVideo() => true;
+    public bool hasUnityAds_RewardedVideo() => System.Environment.GetEnvironmentVariable("ADS_NO_REWARDED_VIDEO") != "1";
     public void ShowUnityAds_RewardedVideo(RewardType type, int value)
     {
         Ask("ShowUnityAds_RewardedVideo " + type);

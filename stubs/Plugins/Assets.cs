@@ -1,5 +1,5 @@
-// Stand-ins for small third-party assets: the RTS camera (RTS_Cam), the waypoint mover (hoMove),
-// the screen-overlay image effect (UnityStandardAssets.ImageEffects) and the mini-map marker.
+// Stand-ins for small third-party assets: the RTS camera (RTS_Cam), the waypoint mover (hoMove)
+// and the screen-overlay image effect (UnityStandardAssets.ImageEffects).
 using UnityEngine;
 
 namespace RTS_Cam
@@ -45,9 +45,4 @@ public class hoMove : MonoBehaviour
         transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         if (transform.position == target && ++next >= waypoints.Length) moving = false;
     }
-}
-
-public class MapMarker : MonoBehaviour
-{
-    public Sprite markerSprite;
 }

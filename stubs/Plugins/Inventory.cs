@@ -55,9 +55,11 @@ public class InvEquipment : MonoBehaviour
 {
     readonly Dictionary<InvBaseItem.Slot, InvGameItem> items = new Dictionary<InvBaseItem.Slot, InvGameItem>();
 
-    /// <summary>Puts the item into its slot and returns the one it replaces.</summary>
+    /// <summary>Puts the item into its slot and returns the one it replaces; an item of another
+    /// slot is handed back and the slot keeps what it had.</summary>
     public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
     {
+        if (item?.baseItem != null && item.baseItem.slot != slot) return item;
         InvGameItem old = GetItem(slot);
         if (item == null) items.Remove(slot);
         else items[slot] = item;

@@ -33,6 +33,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
             if (go) go.transform.root.gameObject.keep = true;
         }
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !(c is Behaviour b && !b.enabled)).ToArray();
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Host.SceneObjects())
