@@ -27,7 +27,7 @@ namespace UnityEngine.AI
             if (!hasDestination || isStopped || speed <= 0) return;
             Vector3 d = _destination - transform.position;
             d.y = 0;
-            if (d.magnitude <= stoppingDistance || d.magnitude == 0) return;
+            if (d.magnitude <= stoppingDistance) return;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(d);
             transform.position += d.normalized * Mathf.Min(speed * dt, d.magnitude);
         }
