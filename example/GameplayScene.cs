@@ -1,6 +1,7 @@
-// The Gameplay scene (build index 2), built as the editor holds it: the start chain, and the Gameplay
-// root it hands over to (Game_Controller with its HUD and level designs, the level, the player), the prefabs it and the guards instantiate, the dog,
-// the security camera, the police cruiser, lasers, prisoners, doors and the lock point.
+// The Gameplay scene (build index 2), built as the editor holds it: the start chain and the Gameplay
+// root it hands over to (Game_Controller with its HUD and level designs, the level, the player), the
+// prefabs the player and the guards instantiate, the dog, the security camera, the police cruiser,
+// lasers, prisoners, doors and the lock point.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
