@@ -114,8 +114,8 @@ public static class MenuScenes
         for (int day = 1; day <= 7; day++)
         {
             int reward = day * 100;
-            ui.RewardImages[day - 1] = Make.Image("Reward" + day, check.DailyBonus, false).gameObject;
-            Make.Button("Day" + day, ui.RewardImages[day - 1], () => check.RewardCollected(reward), () => check.DailyBonus.SetActive(false));
+            GameObject image = ui.RewardImages[day - 1] = Make.Image("Reward" + day, check.DailyBonus, false).gameObject;
+            Make.Button("Day" + day, image, () => check.RewardCollected(reward), () => image.SetActive(false), () => check.DailyBonus.SetActive(false));
         }
         Make.Button("DailyBonusBtn", canvas, check.OpenDailybonus);
     }

@@ -116,6 +116,9 @@ public class MenuTests : SceneTest
         Assert.False(Shown("DailyBonus"));
         Do("click DailyBonusBtn");
         Assert.True(Shown("DailyBonus"));
+        Assert.Throws<Exception>(() => Do("click Day1"));
+        Assert.Equal(100, PlayerPrefs.GetInt("Cash"));
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentGiftCollected"));
     }
 
     [Theory]
