@@ -77,9 +77,9 @@ public class DogBehaviour : MonoBehaviour
 
         // Clearing Walk keeps Stay_Idle from being started again every frame while the dog waits
         // at the waypoint.
-        if (SB == StartBehviour.Walking && Nav.remainingDistance <= 0.1f && Walk == true && !Alert_Chk)
+        if (SB == StartBehviour.Walking && Nav.remainingDistance <= Nav.stoppingDistance + 0.1f && Walk == true && !Alert_Chk)
         {
-            StartCoroutine(Stay_Idle());
+            StartCoroutine("Stay_Idle");
             Walk = false;
         }
 
@@ -137,6 +137,7 @@ public class DogBehaviour : MonoBehaviour
     }
     public void Alert()
     {
+        StopCoroutine("Stay_Idle");
         Walk = false;
         Anim.Play("Run");
         Anim["Run"].speed = 0.75f;
@@ -227,6 +228,11 @@ public class DogBehaviour : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         Hit_Chk = false;
         Run_Chk = false;
+        if (Alert_Chk)
+        {
+            // Back on its feet, an alerted dog takes up the chase again.
+            Alert();
+        }
     }
     public void Active_Jaw()
     {

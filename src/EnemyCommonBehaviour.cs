@@ -380,6 +380,8 @@ public class EnemyCommonBehaviour : MonoBehaviour
         EnemyNav.enabled = true;
         gameObject.GetComponent<BoxCollider>().enabled = true;
         Alert();
+        // Alert's delayed attack gives way to this one, so one attack loop runs.
+        StopAllCoroutines();
         StartCoroutine(Attack());
     }
 

@@ -183,7 +183,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
                         }
                         else if (Enemy_CurrentState == Enemy_Behavior.Idle_Walk)
                         {
-                            StartCoroutine(StayIdle_Turn());
+                            StartCoroutine("StayIdle_Turn");
                             Walk_Chk = false;
                             Enemy_CurrentState = Enemy_Behavior.Idle;
                         }
@@ -325,6 +325,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
         switch (EnemyType)
         {
             case State.Unarmed:
+                Hand1.GetComponent<BoxCollider>().enabled = false;
                 Hand2.GetComponent<BoxCollider>().enabled = false;
                 break;
             case State.Knife_Or_Rod:
@@ -454,7 +455,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
     }
     public void Enemy_Grabbed()
     {
-        EnemyGrabbed = false;
+        EnemyGrabbed = true;
         gameObject.transform.parent = Player.GetComponent<Player_BehaviourController>().Wall_GrabPos.transform.parent;
         gameObject.transform.position = Player.GetComponent<Player_BehaviourController>().Wall_GrabPos.transform.position;
         gameObject.transform.localEulerAngles = Player.GetComponent<Player_BehaviourController>().Wall_GrabPos.transform.localEulerAngles;
@@ -477,7 +478,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
     {
         EnemyNav.enabled = false;
         Enemy_CurrentState = Enemy_Behavior.Idle;
-        StopCoroutine(StayIdle_Turn());
+        StopCoroutine("StayIdle_Turn");
         Enemy_Anim.SetTrigger("Heard");
         Sound_Obj = S_Obj;
         Invoke("MoveTowardSound", 1.5f);

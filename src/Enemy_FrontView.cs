@@ -111,8 +111,8 @@ public class Enemy_FrontView : MonoBehaviour
         {
             if (gameObject.tag != "Cam")
             {
-                StopCoroutine(Call_ColliderSize());
-                StartCoroutine(Call_ColliderSize());
+                StopCoroutine("Call_ColliderSize");
+                StartCoroutine("Call_ColliderSize");
             }
         }
     }

@@ -172,7 +172,7 @@ public class Laser_Hack : MonoBehaviour {
 	public void Wire_Cut(int Num){
 		Normal_Wire[Num].SetActive(false);
 		Cut_Wire[Num].SetActive(true);
-		Above_Light[BL_Num].SetActive(false);
+		Above_Light[AL_Num].SetActive(false);
 		Bottom_Light[BL_Num].SetActive(false);
 		Wire_Chk[Num] = true;
 		if(Num == BL_Num && Num == AL_Num){
@@ -188,6 +188,10 @@ public class Laser_Hack : MonoBehaviour {
 			Chance_int -=1;
 			Chance.text = Chance_int.ToString();
 			Warning.text = "You cut the wrong wire,Next Mistake will be Fatal.";
+			if(WireCount == 5){
+				StopAllCoroutines();
+				StartCoroutine(Wire_CutDone());
+			}
 		}
 		else{
 			StopAllCoroutines();
@@ -229,7 +233,10 @@ public class Laser_Hack : MonoBehaviour {
 	}
 
 	IEnumerator Wire_CutDone(){
-
+		// Once the hack is won, the continue buttons can no longer be paid.
+		foreach(GameObject g in ContinueBtns){
+			g.SetActive(false);
+		}
 		yield return new WaitForSeconds(1f);
 		foreach(GameObject g in Above_Light){
 			g.SetActive(true);

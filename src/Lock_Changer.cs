@@ -48,8 +48,8 @@ public class Lock_Changer : MonoBehaviour
                 // The passcode lock only shows a message until the code is found. The message is
                 // re-raised every frame the player stays in contact.
                 MSG.SetActive(true);
-                StopCoroutine(Stop_MSg());
-                StartCoroutine(Stop_MSg ());
+                StopCoroutine("Stop_MSg");
+                StartCoroutine("Stop_MSg");
             }
 
             else

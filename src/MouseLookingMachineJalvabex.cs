@@ -22,7 +22,7 @@ public class MouseLookingMachineJalvabex : MonoBehaviour
     float rotationXtemp = 0F;
     float rotationYtemp = 0F;
 
-    Quaternion originalRotation;
+    Quaternion originalRotation = Quaternion.identity;
 
     float stunY = 0;
     public GameObject Rotation;

@@ -164,8 +164,8 @@ public class Moving_Pin : MonoBehaviour
     public void KeyCount()
     {
         KeysNo = KeysNo + 1;
-        // Unlocks on the fifth call; every later call starts the unlock sequence again.
-        if (KeysNo >= 5)
+        // Unlocks on the fifth call.
+        if (KeysNo == 5)
         {
             Lock_chk = false;
             Unlock_Chk = true;
@@ -219,6 +219,11 @@ public class Moving_Pin : MonoBehaviour
     /// </summary>
     IEnumerator Unlocked()
     {
+        // An unlock in progress takes no further payment.
+        for (int i = 0; i <= ContinueBtns.Length - 1; i++)
+        {
+            ContinueBtns[i].SetActive(false);
+        }
         Play_Sounds(0);
         Game_Controller.Instance.Call_LockAgain();
         if (Constants.isSoundOn())

@@ -563,7 +563,7 @@ public class Player_BehaviourController : MonoBehaviour
     void kill_btnsOnGrab()
     {
         GameObject[] bt = GameObject.FindGameObjectsWithTag("Buttons");
-        foreach(GameObject g in Btns)
+        foreach(GameObject g in bt)
         {
             print (g.gameObject.name);
             g.SetActive(false);
@@ -1048,7 +1048,7 @@ public class Player_BehaviourController : MonoBehaviour
     public void hideHitEffect()
     {
         Btn_PressedChk = true;
-        StartCoroutine(Remove_HitEffects());
+        StartCoroutine("Remove_HitEffects");
     }
 
     void OnCollisionEnter(Collision collision)
@@ -1065,7 +1065,7 @@ public class Player_BehaviourController : MonoBehaviour
                 collision.gameObject.GetComponent<BoxCollider>().enabled = false; 
             }
 
-            StopCoroutine(Remove_HitEffects());
+            StopCoroutine("Remove_HitEffects");
 
             if (collision.gameObject.name == "bone1") 
             {
@@ -1079,6 +1079,7 @@ public class Player_BehaviourController : MonoBehaviour
             switch (collision.gameObject.name)
             {
                 case "mixamorig:RightHand":
+                case "mixamorig:LeftHand":
                     Damage (5f);
 				    Kill_Colliders(collision);
                     break;
@@ -1097,7 +1098,7 @@ public class Player_BehaviourController : MonoBehaviour
             }
 			if(Stealth_Chk)
 			{
-				if(collision.gameObject.transform.root != Stealth_Aim || collision.gameObject != Stealth_Aim)
+				if(collision.gameObject.transform.root.gameObject != Stealth_Aim && collision.gameObject != Stealth_Aim)
 				{
 					StopStealth_Attack();
 				}
@@ -1202,6 +1203,10 @@ public class Player_BehaviourController : MonoBehaviour
 			LifeBar.fillAmount -= HA;
 			if (HealthValue > 0) {
 				Game_Controller.Instance.Count_Health (HealthValue);
+			}
+			else {
+				// The hit that takes the last health kills at once.
+				Damage (0);
 			}
 		}
 		if (!PlayerCam.gameObject.transform.parent.gameObject.GetComponent<MouseLooking_TC> ().Weapon_Weilded && In_Cover) 

@@ -233,12 +233,16 @@ public class GameplayTests : SceneTest
     {
         Level(4);
         GameObject guard = Guards.Single();
+        Do("send \"Enemy 1(Clone)\" Weapon_Active");
+        Do("send \"Enemy 1(Clone)\" Weapon_Disactive");
         Do("move Player -3 0 9.2");
+        Do("wait 0.1");
+        Assert.Equal("100%", Text("Health"));
         Do("send \"Enemy 1(Clone)\" Weapon_Active");
         Do("wait 0.1");
-        Assert.Equal("95%", Text("Health"));
-        Assert.Equal(0.95f, Get<Image>("LifeBar").fillAmount, 3);
-        for (int i = 0; i < 20; i++) PB.Damage(5);
+        Assert.Equal("90%", Text("Health"));
+        Assert.Equal(0.9f, Get<Image>("LifeBar").fillAmount, 3);
+        for (int i = 0; i < 18; i++) PB.Damage(5);
         Assert.Equal("BRUTAL GUARDS ATTACKS MADE YOU PASS OUT.", Text("GO_Msg"));
         Do("wait 2");
         Assert.True(Shown("Lvl_Failed"));
@@ -250,6 +254,9 @@ public class GameplayTests : SceneTest
         Assert.False(Shown("Lvl_Failed"));
         Assert.True(Shown("Gameplay_Panel"));
         Assert.Contains("Return", PB.Player_Anim.triggers);
+        for (int i = 0; i < 10; i++) PB.Damage(5);
+        Do("wait 2");
+        Assert.True(Shown("Lvl_Failed"));
     }
 
     [Fact]
@@ -298,7 +305,7 @@ public class GameplayTests : SceneTest
         Assert.True(Guards.Single().GetComponent<Animator>().GetBool("Punch"));
         Do("send \"Enemy 1(Clone)\" Weapon_Active");
         Do("wait 0.1");
-        Assert.Equal("95%", Text("Health"));
+        Assert.Equal("90%", Text("Health"));
     }
 
     [Theory]
@@ -355,6 +362,28 @@ public class GameplayTests : SceneTest
         Assert.Equal("FallDown", dog.GetComponent<Animation>().playing);
         Do("wait 3");
         Assert.False(dog);
+    }
+
+    [Fact]
+    public void J22_Dog_keeps_its_patrol_and_chases_after_a_wait_or_a_hit()
+    {
+        Level(4);
+        var dog = Get<DogBehaviour>("Dog");
+        Do("wait 13");
+        Assert.True(dog.transform.position.x < 15f);
+        Do("wait 1.5");
+        Do("move Player 12.8 0 18.6");
+        Do("wait 2");
+        Assert.Equal("Graze", dog.GetComponent<Animation>().playing);
+        Assert.Equal(3f, dog.GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
+
+        Level(4, weapon: 3);
+        Do("click WeaponChange");
+        Do("click WeaponChange");
+        Do("move Player 12 0 15.5");
+        Shoot(1);
+        Do("wait 2");
+        Assert.Equal("Graze", Get<Animation>("Dog").playing);
     }
 
     [Fact]
@@ -424,6 +453,21 @@ public class GameplayTests : SceneTest
         Assert.True(guard.GetComponent<Enemy_Behaviour>().EnemyHeard);
         Assert.Equal(rock, guard.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
         Assert.True(guard.transform.position.z > 10);
+    }
+
+    [Fact]
+    public void J24_A_guard_called_while_waiting_at_its_point_goes_to_the_rock()
+    {
+        Level(12);
+        var walker = Guards.Single(g => g.GetComponent<Enemy_Behaviour>().StartState == Enemy_Behaviour.Enemy_StartState.Walk2D);
+        Do("move Player 5 0 20.5");
+        Obj("Player").transform.rotation = Quaternion.Euler(0, 180, 0);
+        Do("send Player Throw_Rock");
+        Do("wait 1");
+        Vector3 rock = Obj("Rock(Clone)").transform.position;
+        Do("wait 2.7");
+        Assert.True(walker.GetComponent<Enemy_Behaviour>().EnemyHeard);
+        Assert.Equal(rock, walker.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
     }
 
     [Fact]

@@ -85,9 +85,10 @@ public class LockTests : SceneTest
         Assert.False(Shown("PickVideo"));
         Do("click PickCash");
         Assert.Equal("NOT ENOUGH COINS!", Text("PickMsg"));
-        PlayerPrefs.SetInt("Cash", 650);
+        PlayerPrefs.SetInt("Cash", 1150);
         Do("click PickCash");
-        Assert.Equal(150, PlayerPrefs.GetInt("Cash"));
+        Assert.Throws<System.Exception>(() => Do("click PickCash"));
+        Assert.Equal(650, PlayerPrefs.GetInt("Cash"));
         Do("wait 1.5");
         Assert.False(Shown("Lock"));
 
@@ -188,6 +189,20 @@ public class LockTests : SceneTest
         Do("wait 6.5");
         Assert.False(Shown("LaserSwitch"));
         Assert.False(Shown("HackLasers"));
+        Assert.False(Shown("LaserHack"));
+        Assert.True(Shown("Continue_Panel"));
+    }
+
+    [Fact]
+    public void J31_A_last_wire_cut_wrong_with_a_chance_left_still_hacks()
+    {
+        Level(4);
+        Do("click HackLasers");
+        Do("wait 2.1");
+        Do("click Cut" + Enumerable.Range(0, 5).First(w => !(Shown("AboveLight" + w) && Shown("BottomLight" + w))));
+        for (int i = 0; i < 3; i++) Do("click Cut" + LitWire());
+        Do("click Cut" + Enumerable.Range(0, 5).First(w => Shown("Wire" + w)));
+        Do("wait 6.5");
         Assert.False(Shown("LaserHack"));
         Assert.True(Shown("Continue_Panel"));
     }

@@ -18,6 +18,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal System.Func<bool> waiting;
         internal int steppedFrame = -1;
         internal bool done;
@@ -45,12 +46,23 @@ namespace UnityEngine
             Host.Step(c);
             return c;
         }
-        public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Host.Invoke(this, method, null));
+        public Coroutine StartCoroutine(string method)
+        {
+            Coroutine c = StartCoroutine((IEnumerator)Host.Invoke(this, method, null));
+            c.method = method;
+            return c;
+        }
         public void StopCoroutine(Coroutine c) { if (c != null && coroutines.Remove(c)) c.done = true; }
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in coroutines.ToArray())
                 if (c.routine == routine) StopCoroutine(c);
+        }
+        /// <summary>Stops the coroutines started by this method's name.</summary>
+        public void StopCoroutine(string method)
+        {
+            foreach (Coroutine c in coroutines.ToArray())
+                if (c.method == method) StopCoroutine(c);
         }
         public void StopAllCoroutines()
         {
