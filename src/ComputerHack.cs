@@ -134,7 +134,7 @@ public class ComputerHack : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("Cash") >= 500)
         {
-            PlayerPrefs.SetInt("Cash", (PlayerPrefs.GetInt("Cash") - 500));
+            PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - 500);
             Got_Access();
         }
         else

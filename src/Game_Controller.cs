@@ -163,7 +163,7 @@ public class Game_Controller : MonoBehaviour
         TotalTime = Levels[LevelNo].Timer;
         LockTime = Levels[LevelNo].Door_LockPick_Time;
 
-        T_E.text = (Levels[LevelNo].EnemyPostions.Length).ToString();
+        T_E.text = Levels[LevelNo].EnemyPostions.Length.ToString();
         for (int i = 0; i <= Levels[LevelNo].EnemyPostions.Length - 1; i++)
         {
             Debug.Log("Level number" + LevelNo);
@@ -533,10 +533,10 @@ public class Game_Controller : MonoBehaviour
         {
             Player.transform.Translate(Vector3.forward * 1 * Time.deltaTime);
         }
-        if ((int)(TotalTime) >= 0)
+        if ((int)TotalTime >= 0)
         {
-            GameUI_Texts[3].text = ((int)(TotalTime)).ToString() + " Secs";
-            if ((int)(TotalTime) < (20))
+            GameUI_Texts[3].text = ((int)TotalTime).ToString() + " Secs";
+            if ((int)TotalTime < 20)
             {
                 if (!Alarm_Chk)
                 {
@@ -572,10 +572,10 @@ public class Game_Controller : MonoBehaviour
             {
                 LockTime -= Time.deltaTime;
 
-                if ((int)(LockTime) >= 0)
+                if ((int)LockTime >= 0)
                 {
-                    Lock_Txt.text = "Remaining Time : " + ((int)(LockTime)).ToString();
-                    if ((int)(LockTime) < (20))
+                    Lock_Txt.text = "Remaining Time : " + ((int)LockTime).ToString();
+                    if ((int)LockTime < 20)
                     {
                         if (!Alarm_Chk)
                         {
@@ -632,7 +632,7 @@ public class Game_Controller : MonoBehaviour
 
     public void Count_Health(float Life)
     {
-        GameUI_Texts[2].text = (Life).ToString() + "%";
+        GameUI_Texts[2].text = Life.ToString() + "%";
     }
 
 
@@ -691,7 +691,7 @@ public class Game_Controller : MonoBehaviour
         yield return new WaitForSeconds(1f);
         GC_Anim.SetActive(false);
         T.text = ((int)(Levels[LevelNo].Timer - TotalTime)).ToString() + " Secs";
-        Acc.text = (Random.Range(70, 90)).ToString() + "%";
+        Acc.text = Random.Range(70, 90).ToString() + "%";
         Lvl_Completed.SetActive(true);
         Singleton<GameController>.Instance.UnlockNextStage();
         Level_completeCheck = true;

@@ -820,7 +820,7 @@ public class Player_BehaviourController : MonoBehaviour
 
     void Throw_Rock()
     {
-        GameObject G = Instantiate(Rock, Hand2.transform.position, Quaternion.identity)as GameObject;
+        GameObject G = Instantiate(Rock, Hand2.transform.position, Quaternion.identity);
         G.transform.eulerAngles = gameObject.transform.eulerAngles;
         G.AddComponent<Rigidbody>();
         G.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 500);
@@ -990,7 +990,7 @@ public class Player_BehaviourController : MonoBehaviour
             case State.Pistol:
                 Pistol_Muzzle.SetActive(true);
                 Pistol_Muzzle.GetComponent<ParticleSystem>().Play();
-                B = Instantiate(Bullet, Pistol_Muzzle.transform.position, gameObject.transform.rotation)as GameObject;    
+                B = Instantiate(Bullet, Pistol_Muzzle.transform.position, gameObject.transform.rotation);    
                 B.transform.LookAt(PG_Aim.transform.position);
                 B.GetComponent<Bullet_Move>().BT = Bullet_Move.BulletType.PistolBullet;
                 Play_Sound(PlayerSounds[4]);
@@ -999,7 +999,7 @@ public class Player_BehaviourController : MonoBehaviour
                 Muzzles[WeaponNo].SetActive(true);
                 Muzzles[WeaponNo].GetComponent<ParticleSystem>().Play();
                 Muzzles[WeaponNo].transform.LookAt(PG_Aim.transform.position);
-                B = Instantiate(Bullet, Muzzles[WeaponNo].transform.position, gameObject.transform.rotation)as GameObject;
+                B = Instantiate(Bullet, Muzzles[WeaponNo].transform.position, gameObject.transform.rotation);
                 B.transform.LookAt(PG_Aim.transform.position);
                 switch(WeaponNo)
                 {
@@ -1199,7 +1199,7 @@ public class Player_BehaviourController : MonoBehaviour
 			Player_Anim.SetTrigger ("Hit");
 			HealthValue -= D;
 			float HA = D / 100;
-			HeartBeat.GetComponent<Animator> ().speed += (float)HA;
+			HeartBeat.GetComponent<Animator> ().speed += HA;
 			LifeBar.fillAmount -= HA;
 			if (HealthValue > 0) {
 				Game_Controller.Instance.Count_Health (HealthValue);
