@@ -100,7 +100,6 @@ public class Game_Controller : MonoBehaviour
 
     void Start()
     {
-        bool ifIsWalk = true;
         if (Instance == null)
         {
             Instance = this;
@@ -167,8 +166,7 @@ public class Game_Controller : MonoBehaviour
         for (int i = 0; i <= Levels[LevelNo].EnemyPostions.Length - 1; i++)
         {
             Debug.Log("Level number" + LevelNo);
-            GameObject E_Obj;
-            E_Obj = Instantiate(Enemy, Levels[LevelNo].EnemyPostions[i].transform);
+            GameObject E_Obj = Instantiate(Enemy, Levels[LevelNo].EnemyPostions[i].transform);
 
             E_Obj.transform.position = Levels[LevelNo].EnemyPostions[i].transform.position;
             E_Obj.transform.rotation = Levels[LevelNo].EnemyPostions[i].transform.rotation;
@@ -211,7 +209,7 @@ public class Game_Controller : MonoBehaviour
                 E_Obj.GetComponent<Enemy_Behaviour>().StartState =
                                                             Enemy_Behaviour.Enemy_StartState.Idle;
             }
-            else if (Walk == ifIsWalk)
+            else
             {
                 E_Obj.GetComponent<Enemy_Behaviour>().StartState =
                                                           Enemy_Behaviour.Enemy_StartState.Walk2D;
@@ -922,8 +920,7 @@ public class Game_Controller : MonoBehaviour
         if (Levels[LevelNo].Door_forPickuP != null)
         {
             Levels[LevelNo].Door_forPickuP.GetComponent<Animator>().enabled = true;
-            GameObject P = Levels[LevelNo].Door_forPickuP;
-            StartCoroutine(Make_Carve(P));
+            StartCoroutine(Make_Carve(Levels[LevelNo].Door_forPickuP));
         }
     }
     IEnumerator Make_Carve(GameObject Door)
@@ -937,8 +934,7 @@ public class Game_Controller : MonoBehaviour
         if (Levels[LevelNo].Doorfor_Pass != null)
         {
             Levels[LevelNo].Doorfor_Pass.GetComponent<Animator>().enabled = true;
-            GameObject P = Levels[LevelNo].Doorfor_Pass;
-            StartCoroutine(Make_Carve(P));
+            StartCoroutine(Make_Carve(Levels[LevelNo].Doorfor_Pass));
         }
     }
     public void Open_ContinuePanel()
