@@ -22,13 +22,13 @@ public class Cam_Anim5 : MonoBehaviour
             // Vehicles move from the first frame, with no start flag, at 7.5 units per second.
             foreach(GameObject car in Vehicles)
             {
-                car.gameObject.transform.Translate(Vector3.forward * Time.deltaTime * 7.5f);
+                car.transform.Translate(Vector3.forward * Time.deltaTime * 7.5f);
 
                 // An object named exactly "Helicopter" is moved twice, for 13.5 units per second
                 // in total.
-                if(car.gameObject.name== "Helicopter")
+                if(car.name== "Helicopter")
                 {
-                    car.gameObject.transform.Translate(Vector3.forward * Time.deltaTime * 6f);
+                    car.transform.Translate(Vector3.forward * Time.deltaTime * 6f);
                 }
             }
         }

@@ -533,7 +533,7 @@ public class ComputerHack : MonoBehaviour
         {
             if (item.name == "Move")
             {
-                item.gameObject.GetComponent<CCTV_CAM>().Hack_Cam();
+                item.GetComponent<CCTV_CAM>().Hack_Cam();
             }
         }
         Laptop_MSg.SetActive(true);

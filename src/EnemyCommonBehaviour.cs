@@ -285,14 +285,14 @@ public class EnemyCommonBehaviour : MonoBehaviour
                 PistolMuzzle.GetComponent<ParticleSystem>().Play();
                 B = Instantiate(Bullet, PistolMuzzle.transform.position, gameObject.transform.rotation);
                 B.GetComponent<Bullet_Move>().BT = Bullet_Move.BulletType.PistolBullet;
-                B.gameObject.name = "EnemyBullet";
+                B.name = "EnemyBullet";
                 break;
 
             case State.Rifle:
                 Muzzles[Weapon_No].SetActive(true);
                 Muzzles[Weapon_No].GetComponent<ParticleSystem>().Play();
                 B = Instantiate(Bullet, Muzzles[Weapon_No].transform.position, gameObject.transform.rotation);
-                B.gameObject.name = "EnemyBullet";
+                B.name = "EnemyBullet";
                 switch(Weapon_No)
                 {
                     case 0:

@@ -417,7 +417,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
             Des_No = 0;
             if (EnemyNav.isActiveAndEnabled)
             {
-                EnemyNav.SetDestination(Enemy_Destinations[0].transform.transform.position);
+                EnemyNav.SetDestination(Enemy_Destinations[0].transform.position);
             }
         }
         Enemy_CurrentState = Enemy_Behavior.Idle_Walk;

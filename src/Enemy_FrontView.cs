@@ -35,9 +35,9 @@ public class Enemy_FrontView : MonoBehaviour
 
     void OnTriggerStay(Collider other)
     {
-        if (other.GetComponent<Collider>().gameObject.name != "Player" && gameObject.tag != "Cam")
+        if (other.gameObject.name != "Player" && gameObject.tag != "Cam")
         {
-            if (gameObject.transform.parent.localScale.z > 0.1f && gameObject.name != "FC" && gameObject.name != "FC" && gameObject.transform.parent.parent.gameObject.name != "PoliceCar")
+            if (gameObject.transform.parent.localScale.z > 0.1f && gameObject.name != "FC" && gameObject.transform.parent.parent.gameObject.name != "PoliceCar")
             {
                 gameObject.transform.parent.localScale -= new Vector3(0.045f, 0, 0.075f);
             }
@@ -46,7 +46,7 @@ public class Enemy_FrontView : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().gameObject.name == "Player")
+        if (other.gameObject.name == "Player")
         {
             switch (gameObject.name)
             {
@@ -99,7 +99,7 @@ public class Enemy_FrontView : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().gameObject.name == "Player")
+        if (other.gameObject.name == "Player")
         {
             print("I am out");
             StopAllCoroutines();

@@ -75,7 +75,7 @@ public class First_Anim_Cam : MonoBehaviour
     }
     public void Fade(int n)
     {
-        Fader.gameObject.GetComponent<gameplay_Fade>().FadeIn();
+        Fader.GetComponent<gameplay_Fade>().FadeIn();
     }
     public void Next_()
     {

@@ -21,7 +21,7 @@ public class Forth_AnimController : MonoBehaviour
 	}
     public void Fade(int n)
     {
-        Fader.gameObject.GetComponent<gameplay_Fade>().FadeIn();
+        Fader.GetComponent<gameplay_Fade>().FadeIn();
     }
     /// <summary>
     /// Next is activated before Parent is hidden.

@@ -107,7 +107,7 @@ public class Level1_EnemyAnimCon : MonoBehaviour {
 
     public void Fade(int n)
     {
-        Fader.gameObject.GetComponent<gameplay_Fade>().FadeIn();
+        Fader.GetComponent<gameplay_Fade>().FadeIn();
     }
 
     public void StartGameplay()

@@ -89,9 +89,9 @@ public class LevelSelectionUI : MonoBehaviour
 		// 1-based lvlNumb entry stays on.
 		for (int i =0;i <stagesArray.Length; i++)
 		{
-			stagesArray[i].gameObject.transform.parent.transform.GetChild(0).transform.gameObject.SetActive(false);
+			stagesArray[i].transform.parent.GetChild(0).gameObject.SetActive(false);
 		}
-		stagesArray[lvlNumb-1].gameObject.transform.parent.transform.GetChild(0).transform.gameObject.SetActive(true);
+		stagesArray[lvlNumb-1].transform.parent.GetChild(0).gameObject.SetActive(true);
 		RewardPanel.SetActive (true);
 	}
 
@@ -127,10 +127,10 @@ public class LevelSelectionUI : MonoBehaviour
 		RewardPanel.SetActive (false);
 		if (current != 0) // no level selected  
 		{
-			stagesArray[Singleton<GameController>.Instance.SelectedLevel-1].gameObject.transform.parent.transform.GetChild(0).transform.gameObject.SetActive(false);
+			stagesArray[Singleton<GameController>.Instance.SelectedLevel-1].transform.parent.GetChild(0).gameObject.SetActive(false);
 			for (int i = 0; i < stagesArray.Length; i++)
 			{
-				stagesArray[i].gameObject.transform.parent.transform.GetChild(0).transform.gameObject.SetActive(false);
+				stagesArray[i].transform.parent.GetChild(0).gameObject.SetActive(false);
 			}
 		}
 	}

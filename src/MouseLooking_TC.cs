@@ -133,7 +133,7 @@ public class MouseLooking_TC : MonoBehaviour
 
 
                 CR = Quaternion.Euler(new Vector3(0f, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z));
-                gameObject.transform.localRotation = Quaternion.Lerp(gameObject.transform.transform.localRotation, CR, 0.1f);
+                gameObject.transform.localRotation = Quaternion.Lerp(gameObject.transform.localRotation, CR, 0.1f);
             }
 
 
@@ -173,7 +173,7 @@ public class MouseLooking_TC : MonoBehaviour
             // The player's yaw moves half the remaining way to the rig's yaw each frame. Its pitch
             // and roll are kept.
             PR = Quaternion.Euler(new Vector3(Player.transform.localEulerAngles.x, gameObject.transform.localEulerAngles.y, Player.transform.localEulerAngles.z));
-            Player.transform.localRotation = Quaternion.Lerp(Player.transform.transform.localRotation, PR, 0.5f);
+            Player.transform.localRotation = Quaternion.Lerp(Player.transform.localRotation, PR, 0.5f);
 
         }
 
@@ -184,7 +184,7 @@ public class MouseLooking_TC : MonoBehaviour
                 // When unarmed and idle, pitch eases toward CR_Xval, the pitch recorded after the
                 // last drag, and the aim camera snaps to a fixed pitch.
                 CR = Quaternion.Euler(new Vector3(CR_Xval, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z));
-                gameObject.transform.localRotation = Quaternion.Lerp(gameObject.transform.transform.localRotation, CR, 0.1f);
+                gameObject.transform.localRotation = Quaternion.Lerp(gameObject.transform.localRotation, CR, 0.1f);
 
 
                 R = Quaternion.Euler(new Vector3(12.59f, AimCam.transform.localEulerAngles.y, AimCam.transform.localEulerAngles.z));

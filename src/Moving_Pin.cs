@@ -233,7 +233,7 @@ public class Moving_Pin : MonoBehaviour
         yield return new WaitForSeconds(1.25f);
         // Deactivating the grandparent also disables this pin and runs OnDisable. The rest of this
         // step still runs because no yield follows.
-        gameObject.transform.parent.transform.parent.gameObject.SetActive(false);
+        transform.parent.parent.gameObject.SetActive(false);
         for (int i = 0; i <= OtherObjs.Length - 1; i++)
         {
             OtherObjs[i].SetActive(true);

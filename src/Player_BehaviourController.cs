@@ -565,7 +565,7 @@ public class Player_BehaviourController : MonoBehaviour
         GameObject[] bt = GameObject.FindGameObjectsWithTag("Buttons");
         foreach(GameObject g in bt)
         {
-            print (g.gameObject.name);
+            print (g.name);
             g.SetActive(false);
         }
     }
@@ -591,7 +591,7 @@ public class Player_BehaviourController : MonoBehaviour
         Btns = GameObject.FindGameObjectsWithTag ("Buttons");
         foreach(GameObject g in Btns)
         {
-            print (g.gameObject.name);
+            print (g.name);
             g.SetActive(false);
         }
         In_Cover = true;

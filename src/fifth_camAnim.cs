@@ -22,7 +22,7 @@ public class fifth_camAnim : MonoBehaviour
     /// </summary>
     public void Fade(int n)
     {
-        Fader.gameObject.GetComponent<gameplay_Fade>().FadeIn();
+        Fader.GetComponent<gameplay_Fade>().FadeIn();
     }
     /// <summary>
     /// Tip is activated before Parent is hidden.
