@@ -33,7 +33,7 @@ public class ComputerHack : MonoBehaviour
     private int T4_S, T4_E;
     private int T5_S, T5_E;
 
-    private int T1_, T2_, T3_, T4_, T5_;
+    private int T1_Target, T2_Target, T3_Target, T4_Target, T5_Target;
     private int Access;
 
     private bool Chk_B1;
@@ -154,8 +154,8 @@ public class ComputerHack : MonoBehaviour
         // 312..316.
         T1_S = Random.Range(0, 1000);
         T1_E = T1_S + 5;
-        T1_ = Random.Range(T1_S, T1_E);
-        T1_C.text = T1_.ToString();
+        T1_Target = Random.Range(T1_S, T1_E);
+        T1_C.text = T1_Target.ToString();
 
         // T1 needs at least five Text entries.
         for (int i = 0; i <= 4; i++)
@@ -169,8 +169,8 @@ public class ComputerHack : MonoBehaviour
     {
         T2_S = Random.Range(0, 1000);
         T2_E = T2_S + 5;
-        T2_ = Random.Range(T2_S, T2_E);
-        T2_C.text = T2_.ToString();
+        T2_Target = Random.Range(T2_S, T2_E);
+        T2_C.text = T2_Target.ToString();
 
         for (int i = 0; i <= 4; i++)
         {
@@ -183,8 +183,8 @@ public class ComputerHack : MonoBehaviour
     {
         T3_S = Random.Range(0, 1000);
         T3_E = T3_S + 5;
-        T3_ = Random.Range(T3_S, T3_E);
-        T3_C.text = T3_.ToString();
+        T3_Target = Random.Range(T3_S, T3_E);
+        T3_C.text = T3_Target.ToString();
 
         for (int i = 0; i <= 4; i++)
         {
@@ -197,8 +197,8 @@ public class ComputerHack : MonoBehaviour
     {
         T4_S = Random.Range(0, 1000);
         T4_E = T4_S + 5;
-        T4_ = Random.Range(T4_S, T4_E);
-        T4_C.text = T4_.ToString();
+        T4_Target = Random.Range(T4_S, T4_E);
+        T4_C.text = T4_Target.ToString();
 
         for (int i = 0; i <= 4; i++)
         {
@@ -211,8 +211,8 @@ public class ComputerHack : MonoBehaviour
     {
         T5_S = Random.Range(0, 1000);
         T5_E = T5_S + 5;
-        T5_ = Random.Range(T5_S, T5_E);
-        T5_C.text = T5_.ToString();
+        T5_Target = Random.Range(T5_S, T5_E);
+        T5_C.text = T5_Target.ToString();
 
         for (int i = 0; i <= 4; i++)
         {
@@ -353,7 +353,7 @@ public class ComputerHack : MonoBehaviour
             // check and the result shown.
             if (T1_Routine != null) StopCoroutine(T1_Routine);
             // Both sides come from int.ToString, so equal numbers give equal text.
-            if (T1_.ToString() == T1[2].text)
+            if (T1_Target.ToString() == T1[2].text)
             {
                 Btn[0].image.color = new Color(0, 1, 0);
                 Btn[0].interactable = false;
@@ -389,7 +389,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B2 = true;
             if (T2_Routine != null) StopCoroutine(T2_Routine);
-            if (T2_.ToString() == T2[2].text)
+            if (T2_Target.ToString() == T2[2].text)
             {
                 Btn[1].image.color = new Color(0, 1, 0);
                 Btn[1].interactable = false;
@@ -423,7 +423,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B3 = true;
             if (T3_Routine != null) StopCoroutine(T3_Routine);
-            if (T3_.ToString() == T3[2].text)
+            if (T3_Target.ToString() == T3[2].text)
             {
                 Btn[2].image.color = new Color(0, 1, 0);
                 Btn[2].interactable = false;
@@ -457,7 +457,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B4 = true;
             if (T4_Routine != null) StopCoroutine(T4_Routine);
-            if (T4_.ToString() == T4[2].text)
+            if (T4_Target.ToString() == T4[2].text)
             {
                 Btn[3].image.color = new Color(0, 1, 0);
                 Btn[3].interactable = false;
@@ -491,7 +491,7 @@ public class ComputerHack : MonoBehaviour
         {
             Chk_B5 = true;
             if (T5_Routine != null) StopCoroutine(T5_Routine);
-            if (T5_.ToString() == T5[2].text)
+            if (T5_Target.ToString() == T5[2].text)
             {
                 Btn[4].image.color = new Color(0, 1, 0);
                 Btn[4].interactable = false;

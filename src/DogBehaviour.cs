@@ -69,8 +69,8 @@ public class DogBehaviour : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        float _funcDist = Vector3.Distance(gameObject.transform.position, Player.transform.position);
-        if (_funcDist < 6 && Alert_Chk == false)
+        float Player_Dist = Vector3.Distance(gameObject.transform.position, Player.transform.position);
+        if (Player_Dist < 6 && Alert_Chk == false)
         {
             Alert();
         }
@@ -86,7 +86,7 @@ public class DogBehaviour : MonoBehaviour
         if (Hit_Chk == false && Death_Chk == false)
         {
             // 1.075 matches the stoppingDistance set in Alert, so the agent halts at biting range.
-            if (_funcDist < 1.075f && Alert_Chk == true)
+            if (Player_Dist < 1.075f && Alert_Chk == true)
             {
                 if (Run_Chk == false)
                 {
@@ -97,7 +97,7 @@ public class DogBehaviour : MonoBehaviour
 
                 Run_Chk = true;
             }
-            else if (Run_Chk == true && _funcDist > 1.075f)
+            else if (Run_Chk == true && Player_Dist > 1.075f)
             {
                 // Leaving bite range stops the Attack loop, along with every other coroutine on
                 // this component, and resumes the chase.

@@ -188,7 +188,7 @@ public class EnemyCommonBehaviour : MonoBehaviour
 
     #region Enemy_Hit_n_Death
 
-   public void Enemy_Heatlh(float D,string HitObj)
+   public void Enemy_Health(float D,string HitObj)
     {
         if (!Death_Chk && !Death)
         {

@@ -344,13 +344,13 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
             switch (collision.gameObject.name)
             {
                 case "mixamorig:RightHand":
-                    Enemy_Heatlh(20, "Hand");
+                    Enemy_Health(20, "Hand");
                     break;
                 case "Bar":
-                    Enemy_Heatlh(25, "Bar");
+                    Enemy_Health(25, "Bar");
                     break;
                 case "Bullet(Clone)":
-                    Enemy_Heatlh(25, "Bullet");
+                    Enemy_Health(25, "Bullet");
                     EnemyNav.speed = 0;
                     break;
             }
@@ -436,7 +436,7 @@ public class Enemy_Behaviour : EnemyCommonBehaviour
         EnemyBeingGrabbed = true;
     }
 
-    public void EnmeyGrabbed_Wall(string Side)
+    public void EnemyGrabbed_Wall(string Side)
     {
         if (Side == "Left")
         {

@@ -28,8 +28,8 @@ public class MainTutorial : MonoBehaviour
             FirstEnemy = GameObject.Find("Enemy 1(Clone)");
             if (FirstEnemy != null)
             {
-                float Dist_ = Vector3.Distance(Player.transform.position, FirstEnemy.transform.position);
-                if (Dist_ <= 8.0f)
+                float Distance = Vector3.Distance(Player.transform.position, FirstEnemy.transform.position);
+                if (Distance <= 8.0f)
                 {
                  
                     Panels[1].SetActive(true);

@@ -30,7 +30,7 @@ public class Player_BehaviourController : MonoBehaviour
     float HealthValue;
     [HideInInspector]
     public float PlayerCurrentState_Var;
-    GameObject A;
+    GameObject Arrow;
 
     //For Multi Only
     public int WeaponNo;
@@ -538,7 +538,7 @@ public class Player_BehaviourController : MonoBehaviour
         Wall_AttackChk = true;
         gameObject.transform.LookAt (Stealth_Aim.transform.position);	
         Player_Anim.SetTrigger("GrabLeft");
-        Stealth_Aim.GetComponent<Enemy_Behaviour> ().EnmeyGrabbed_Wall("Left");
+        Stealth_Aim.GetComponent<Enemy_Behaviour> ().EnemyGrabbed_Wall("Left");
         Invoke("Stop_LR", 0.5f);	
         foreach(GameObject g in WallChk_BtnstoOn)
             g.SetActive(false);
@@ -551,7 +551,7 @@ public class Player_BehaviourController : MonoBehaviour
         Wall_AttackChk = true;
         gameObject.transform.LookAt (Stealth_Aim.transform.position);	
         Player_Anim.SetTrigger("GrabRight");
-        Stealth_Aim.GetComponent<Enemy_Behaviour> ().EnmeyGrabbed_Wall("Right");
+        Stealth_Aim.GetComponent<Enemy_Behaviour> ().EnemyGrabbed_Wall("Right");
         Invoke("Stop_LR", 0.5f);	
         foreach(GameObject g in WallChk_BtnstoOn)
             g.SetActive(false);
@@ -704,45 +704,45 @@ public class Player_BehaviourController : MonoBehaviour
     }
     void ActiveLasers()
     {
-        MeshRenderer[] Item_;
-        CapsuleCollider Ite;
+        MeshRenderer[] Switch_Renderers;
+        CapsuleCollider Switch_Collider;
 
-            Item_ = Laser_switch.GetComponentsInChildren<MeshRenderer>();
-            Ite = Laser_switch.GetComponentInChildren<CapsuleCollider>();
-        GameObject[] OBJ = GameObject.FindGameObjectsWithTag("Laser");
+            Switch_Renderers = Laser_switch.GetComponentsInChildren<MeshRenderer>();
+            Switch_Collider = Laser_switch.GetComponentInChildren<CapsuleCollider>();
+        GameObject[] Lasers = GameObject.FindGameObjectsWithTag("Laser");
         if (NVA_chk == 1)
         {
-            Ite.enabled = true;
-            foreach (MeshRenderer m in Item_)
+            Switch_Collider.enabled = true;
+            foreach (MeshRenderer m in Switch_Renderers)
             {
                 m.enabled = true;
             }
-            foreach(GameObject g in OBJ)
+            foreach(GameObject g in Lasers)
             {
                 g.GetComponent<LineRenderer>().enabled = true;
             }
             if(Game_Controller.Instance.LevelNo == 4)
             {
-                A = GameObject.Find("arrow1");
-                A.GetComponent<MeshRenderer>().enabled = true;
+                Arrow = GameObject.Find("arrow1");
+                Arrow.GetComponent<MeshRenderer>().enabled = true;
             }
         }
         else
         {
-            Ite.GetComponent<CapsuleCollider>().enabled = false;
-            Ite.enabled = false;
-            foreach (MeshRenderer m in Item_)
+            Switch_Collider.GetComponent<CapsuleCollider>().enabled = false;
+            Switch_Collider.enabled = false;
+            foreach (MeshRenderer m in Switch_Renderers)
             {
                 m.enabled = false;
             }
-            foreach(GameObject g in OBJ)
+            foreach(GameObject g in Lasers)
             {
                 g.GetComponent<LineRenderer>().enabled = false;
             }
 
             if(Game_Controller.Instance.LevelNo == 4)
             {
-                A.GetComponent<MeshRenderer>().enabled = false;
+                Arrow.GetComponent<MeshRenderer>().enabled = false;
             }
         }
     }
