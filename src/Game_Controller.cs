@@ -747,10 +747,6 @@ public class Game_Controller : MonoBehaviour
             Msg_Txt.text = string.Empty;
             Cash_Txt.text = PlayerPrefs.GetInt("Cash").ToString();
             Xp_Img.fillAmount = PlayerPrefs.GetFloat("Xp");
-            if(Constants.isSoundOn()){
-                gameObject.GetComponent<AudioSource>().enabled = false;
-            }
-
             if (Constants.isSoundOn())
             {
                 gameObject.GetComponent<AudioSource>().enabled = false;

@@ -1115,11 +1115,8 @@ public class Player_BehaviourController : MonoBehaviour
                 case "Bar(Clone)": 
                 if (PlayerPrefs.GetInt ("Weapon") < 2)
                 {
-                    if (PlayerPrefs.GetInt ("Weapon") < 2) 
-                    {
-                        Game_Controller.Instance.Pk_Msg.SetActive (true);
-						StartCoroutine(Hide_Msg());
-                    }
+                    Game_Controller.Instance.Pk_Msg.SetActive (true);
+                    StartCoroutine(Hide_Msg());
                     PlayerPrefs.SetInt ("WeaponPicked", 1);
                     Game_Controller.Instance.WC_Btn.SetActive (true);
                     PlayerPrefs.SetInt ("Weapon", 1);
