@@ -56,7 +56,7 @@ public static class MenuScenes
         for (int n = 1; n <= 2; n++)
         {
             int mission = n;
-            Make.Button("Mission" + n, screens.Screens[1], () => missions.MissionClicked(mission), () => screens.setScreen(2));
+            Make.Button("Mission" + n, screens.Screens[1], () => missions.MissionClicked(mission), () => screens.setScreen(screens.LevelScreen));
         }
 
         LevelScreen(screens.Screens[2]);
